@@ -1,0 +1,20 @@
+using UnityEngine;
+
+public class RainTrigger : MonoBehaviour {
+
+	public bool startRain;
+
+	void OnTriggerEnter (Collider other) {
+		MainPlayer player = other.GetComponent< MainPlayer >();
+		if (player != null) {
+			if(startRain) {
+				RainEffect.StartRaining();
+				Sun.SetTargetState(SunStateType.Rainy);
+			} else {
+				RainEffect.StopRaining();
+				Sun.SetTargetState(SunStateType.Sunny);
+			}
+			Destroy (gameObject);
+		}
+	}
+}
