@@ -1,0 +1,6 @@
+using UnityEngine;
+
+public static class EffectsScene {
+	public static void Build() {
+	}
+}

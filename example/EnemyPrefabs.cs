@@ -1,0 +1,6 @@
+using UnityEngine;
+
+public static class EnemyPrefabs {
+	public static void Build(PrefabFactory pf) {
+	}
+}

@@ -1,0 +1,6 @@
+using UnityEngine;
+
+public static class MenuScene {
+	public static void Build(GameController gc) {
+	}
+}

@@ -1,0 +1,6 @@
+using UnityEngine;
+
+public static class WorldPrefabs {
+	public static void Build(PrefabFactory pf) {
+	}
+}
