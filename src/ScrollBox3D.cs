@@ -22,6 +22,8 @@ public class ScrollBox3D : MonoBehaviour {
 	}
 	
 	public void ResetScrollPos () {
+		thisTransform.position = initialPos;
+		scrollPanel.position = initialScrollPanelPos;
 	}
 
 	public void ResetScrollPosOnCharacter () {

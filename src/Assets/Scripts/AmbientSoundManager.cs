@@ -25,13 +25,13 @@ public class AmbientSoundManager : MonoBehaviour {
                 nextSource = asm.graveyardSource;
                 break;
             case SoundscapeType.Prison:
-                nextSource = asm.woodsSource;
-                break;
-            case SoundscapeType.Town:
                 nextSource = asm.prisonSource;
                 break;
-            case SoundscapeType.Woods:
+            case SoundscapeType.Town:
                 nextSource = asm.townSource;
+                break;
+            case SoundscapeType.Woods:
+                nextSource = asm.woodsSource;
                 break;
             default:
                 return;

@@ -59,7 +59,7 @@ public class LightningWeapon : Weapon {
 				}
 				hitsList.Remove(nearestHit);
 			}
-			LightningEffect.Create(visualOrigin, tracerEnd, Mathf.Max(tracerDuration, 0.05f), tracerStartColor, tracerStartColor);
+			LightningEffect.Create(visualOrigin, tracerEnd, Mathf.Max(tracerDuration, 0.05f), tracerStartColor, tracerEndColor);
 		}
 		
 		return (--ammo <= 0);

@@ -92,6 +92,24 @@ public class LootBox : MonoBehaviour {
 	}
 
 	public void GiveLoot() {
+		touched = true;
+		randVal = Random.Range(0, items.Length);
+		if(randVal == 0) {
+			GiveCoins();
+		}
+		else {
+			items[randVal].gameObject.SetActive(true);
+			items[randVal].GetComponent<Animation>().Play();
+			if(items[randVal].isCharacter) {
+				GameData.AddCharacterTrophy(items[randVal].characterType);
+			}
+			else {
+				GameData.AddWeaponTrophy(items[randVal].itemType);
+			}
+			GameData.Save();
+		}
+		radialLight.SetActive(true);
+		radialLightAnim.Play("RadialLightIn");
 	}
 
 	public void ShowItemUIText() {

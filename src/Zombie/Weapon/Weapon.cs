@@ -34,7 +34,11 @@ public class Weapon : MonoBehaviour {
 	}
 
 	public void StartHolding(MainPlayer p) {
-		
+		if (playerWeaponObject != null) {
+			GameObject model = Instantiate(playerWeaponObject, p.transform.position, p.transform.rotation) as GameObject;
+			model.transform.parent = p.transform;
+			playerWeaponModel = model.GetComponent<PlayerWeaponModel>();
+		}
 	}
 	
 	public void Discard() {

@@ -347,7 +347,7 @@ public class DeathMenuController : MonoBehaviour {
     public void RateUsPressed()
     {
         GameData.tappedRateUs = 1;
-        SendMessage("GoToAppUrl");
+        SendMessage("OpenAppUrl");
         offerL.gameObject.SetActive(false);
         Analytics.CustomEvent("pressedRateUs", null);
     }

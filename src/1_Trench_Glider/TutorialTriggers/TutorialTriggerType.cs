@@ -1,0 +1,9 @@
+public enum TutorialTriggerType {
+	Hop,
+	TurnLeft,
+	TurnRight,
+	ShootLeft,
+	ShootUp,
+	Clear,
+	NumTriggerTypes
+}

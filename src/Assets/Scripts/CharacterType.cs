@@ -1,0 +1,16 @@
+public enum CharacterType {
+	GRANT,
+	ELLE,
+	CHAOTICIAN,
+	RICH,
+	SAM,
+	LAWYER,
+	NED,
+	EMMET,
+	MERCENARY,
+	ROB,
+	PUALY,
+	MANDY,
+	CLAIRE,
+	GENETICIST
+}

@@ -1,0 +1,4 @@
+public enum DeathState {
+	None,
+	Crumble
+}

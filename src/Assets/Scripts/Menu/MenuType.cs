@@ -1,0 +1,9 @@
+public enum MenuType {
+	MAIN,
+	DEATH,
+	CHARACTERS,
+	WEAPONS,
+	COINS,
+	LOOTBOX,
+	SETTINGS
+}

@@ -1,0 +1,7 @@
+public enum SoundscapeType {
+	None,
+	Graveyard,
+	Prison,
+	Town,
+	Woods
+}

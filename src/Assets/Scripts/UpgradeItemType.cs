@@ -1,0 +1,7 @@
+public enum UpgradeItemType {
+	Magnet,
+	Shield,
+	Pistol,
+	Lightning,
+	Chainsaw
+}

@@ -1,0 +1,5 @@
+public enum Platform {
+	ANDROID,
+	IOS,
+	AMAZON_TV
+}

@@ -1,0 +1,4 @@
+public enum SunStateType {
+	Sunny,
+	Rainy
+}

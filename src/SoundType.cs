@@ -1,0 +1,7 @@
+public enum SoundType {
+	BOOP,
+	SWISH,
+	FLICK,
+	CHACHING,
+	GRENADE
+}

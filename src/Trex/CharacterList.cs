@@ -1,0 +1,3 @@
+public static class CharacterList {
+	public const int MUNCH_BUNCH = (int)CharacterType.ROB;
+}

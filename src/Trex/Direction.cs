@@ -1,0 +1,7 @@
+public enum Direction {
+	None,
+	Left,
+	Right,
+	Forward,
+	Back
+}

@@ -1,0 +1,5 @@
+public enum ShareType {
+	GENERAL,
+	FACEBOOK,
+	TWITTER
+}

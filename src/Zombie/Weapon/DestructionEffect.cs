@@ -1,0 +1,6 @@
+public enum DestructionEffect {
+	None,
+	Fire,
+	Laser,
+	Electricity
+}

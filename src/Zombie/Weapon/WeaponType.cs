@@ -1,0 +1,5 @@
+public enum WeaponType {
+	Pistol,
+	Lightning,
+	Chainsaw
+}

@@ -1,0 +1,7 @@
+public enum ImpactStrength {
+	None,
+	Low,
+	Medium,
+	High,
+	All
+}

@@ -1,0 +1,7 @@
+public enum Piercing {
+	None,
+	Flesh,
+	Wood,
+	Metal,
+	SOLID
+}
