@@ -1,0 +1,307 @@
+using System;
+using System.Diagnostics;
+using System.Net;
+using System.Net.Sockets;
+using System.Text;
+using System.Threading.Tasks;
+using UnityEngine;
+using UnityEngine.EventSystems;
+using UnityEngine.UI;
+using Xunit;
+
+public class MenuTests {
+	GameController gc;
+
+	void Start() {
+		Host.Reset();
+		PlayScene.Build(3);
+		Host.Step();
+		gc = GameController.GetGameController();
+	}
+
+	static bool Click(string button) {
+		bool done = ExecuteEvents.Execute(GameObject.Find(button), new BaseEventData(EventSystem.current), ExecuteEvents.submitHandler);
+		Host.Step();
+		return done;
+	}
+
+	static string Txt(string name) {
+		return GameObject.Find(name).GetComponent<Text>().text;
+	}
+
+	static void Pick(ScrollBox3D box, int item, int items) {
+		box.Scrolled(new Vector2(item / (items - 1f), 0f));
+		Host.Step();
+	}
+
+	void Die(int score) {
+		GameData.SetScore(score);
+		MainPlayer.Instance.Squash();
+		Host.Run(2f);
+		Assert.Equal(MenuType.DEATH, GameController.curMenuType);
+	}
+
+	[Fact]
+	public void DeathMenuGrowsXPLevelsUpAndOffers() {
+		Start();
+		Die(60);
+		Assert.Equal("+60 XP", gc.deathMenu.xpHopScoreText.text);
+		Assert.True(gc.deathMenu.noAdsButton.activeSelf);
+		Host.Run(3f);
+		Assert.Equal("+0 XP", gc.deathMenu.xpHopScoreText.text);
+		Assert.Equal(2, GameData.GetPlayerXPLevel());
+		Assert.True(GameData.IsCharacterUnlocked(CharacterType.ELLE));
+		Assert.False(GameData.IsCharacterUnlocked(CharacterType.CHAOTICIAN));
+		gc.deathMenu.RateUsPressed();
+		Assert.Equal("market://details?id=com.garsarel.jurassichopper", Host.OpenedUrls[0]);
+		Assert.DoesNotContain(Host.Logs, l => l.Contains("AppUrl"));
+		Assert.True(Click("LootBoxButton"));
+		Assert.Equal(MenuType.LOOTBOX, GameController.curMenuType);
+		Assert.Empty(Host.Exceptions);
+	}
+
+	[Fact]
+	public void CharacterMenuPicksLocksAndPlays() {
+		Start();
+		Die(0);
+		Assert.True(Click("CharactersButton"));
+		Assert.Equal(MenuType.CHARACTERS, GameController.curMenuType);
+		Host.Step();
+		Assert.Equal("GRANT", Txt("CharNameText"));
+		ScrollBox3D box = gc.characterMenu.scrollBox;
+		Pick(box, 2, 14);
+		Assert.Equal(CharacterType.CHAOTICIAN, MenuCharacter.selectedInMenu);
+		Assert.Equal("CHAOTICIAN", Txt("CharNameText"));
+		Assert.Equal("LEVEL 3" + Environment.NewLine + "REQUIRED", Txt("CharXPText"));
+		Assert.Equal("$0.99", Txt("CharPriceText"));
+		Assert.Null(GameObject.Find("CharPlayButton"));
+		Assert.True(Click("CharBuyButton"));
+		Assert.Contains("jh_chaos", Host.PurchaseRequests);
+		Assert.False(GameData.IsCharacterUnlocked(CharacterType.CHAOTICIAN));
+		Pick(box, 8, 14);
+		Assert.Equal("0 / 5", Txt("TrophyCountText"));
+		Assert.Null(GameObject.Find("CharBuyButton"));
+		GameData.UnlockCharacter(CharacterType.ELLE);
+		Pick(box, 1, 14);
+		Assert.True(Click("CharPlayButton"));
+		Host.Step();
+		Assert.Equal((int)CharacterType.ELLE, GameData.curCharacter);
+		Assert.NotNull(GameObject.Find("Ellie(Clone)"));
+		Assert.Equal(MenuType.MAIN, GameController.curMenuType);
+		Assert.Empty(Host.Exceptions);
+	}
+
+	[Fact]
+	public void UpgradesBuyWithCoinsOnlyAbovePriceAndStopAtFour() {
+		Start();
+		gc.OpenWeaponsMenu();
+		Host.Step();
+		Assert.Equal("MAGNET", Txt("UpgradeNameText"));
+		Assert.Equal("100", Txt("UpgradePriceText"));
+		GameData.AddCoins(100);
+		Click("UpgradeBuyButton");
+		Assert.Equal(MenuType.COINS, GameController.curMenuType);
+		Assert.Equal(100, GameData.GetNumCoins());
+		gc.OpenWeaponsMenu();
+		Host.Step();
+		GameData.AddCoins(2000);
+		for (int level = 1; level <= 4; level++) {
+			Assert.True(Click("UpgradeBuyButton"));
+			Assert.Equal(level, GameData.GetPickupLevel(UpgradeItemType.Magnet));
+			Assert.Equal(25f * level, GameObject.Find("UpgradeBarFill").GetComponent<RectTransform>().sizeDelta.x);
+		}
+		Assert.Equal(250, GameData.GetNumCoins());
+		Assert.False(Click("UpgradeBuyButton"));
+		Assert.Equal(4, GameData.GetPickupLevel(UpgradeItemType.Magnet));
+		Pick(gc.weaponsMenu.scrollBox, 2, 6);
+		Assert.Equal("PISTOL", Txt("UpgradeNameText"));
+		Assert.Equal("0 / 5", Txt("WeaponTrophyText"));
+		Pick(gc.weaponsMenu.scrollBox, 5, 6);
+		Assert.Equal("200", Txt("LootBoxPriceText"));
+		GameData.AddCoins(-50);
+		Click("LootBoxBuyButton");
+		Assert.Equal(200, GameData.GetNumCoins());
+		Assert.Equal(MenuType.COINS, GameController.curMenuType);
+		gc.OpenWeaponsMenu();
+		GameData.AddCoins(1);
+		Pick(gc.weaponsMenu.scrollBox, 5, 6);
+		Click("LootBoxBuyButton");
+		Host.Run(0.3f);
+		Assert.Equal(MenuType.LOOTBOX, GameController.curMenuType);
+		Assert.Equal(1, GameData.GetNumCoins());
+		Assert.Empty(Host.Exceptions);
+	}
+
+	int OpenBox() {
+		gc.OpenLootBoxMenu();
+		Host.Run(1f);
+		int coins = GameData.GetNumCoins();
+		Click("OpenLootBoxButton");
+		Host.Run(1.5f);
+		string item = Txt("ItemNameText");
+		if (item.EndsWith(" TROPHY")) {
+			Assert.Equal(coins, GameData.GetNumCoins());
+			return 0;
+		}
+		Assert.Equal(GameData.GetNumCoins() - coins + " Coins", item);
+		return GameData.GetNumCoins() - coins;
+	}
+
+	[Fact]
+	public void LootBoxGivesCoinsOrTrophyAndCloses() {
+		Start();
+		int coinBoxes = 0, trophies = 0;
+		for (int n = 0; n < 30 && (coinBoxes == 0 || trophies == 0); n++) {
+			int coins = OpenBox();
+			if (coins > 0) {
+				Assert.Equal(100, coins);
+				coinBoxes++;
+			} else {
+				trophies++;
+			}
+			Click("OpenLootBoxButton");
+			Host.Run(1f);
+			Assert.Equal(MenuType.DEATH, GameController.curMenuType);
+		}
+		Assert.True(coinBoxes > 0 && trophies > 0);
+		Assert.Empty(Host.Exceptions);
+	}
+
+	[Fact]
+	public void TrophiesUnlockTheCharacterAndPlayIt() {
+		Start();
+		for (int i = 0; i < 4; i++) {
+			GameData.AddCharacterTrophy(CharacterType.MERCENARY);
+		}
+		gc.OpenLootBoxMenu();
+		LootBox box = gc.lootBoxMenu.lootBox;
+		box.items = Array.FindAll(box.items, t => t.thingName == "Coins" || t.thingName == "MERCENARY");
+		for (int n = 0; n < 20 && !GameData.IsCharacterUnlocked(CharacterType.MERCENARY); n++) {
+			OpenBox();
+		}
+		Assert.True(GameData.IsCharacterUnlocked(CharacterType.MERCENARY));
+		Assert.EndsWith("Character Unlocked!", Txt("ItemDescriptionText"));
+		Assert.True(Click("LootBoxPlayButton"));
+		Host.Step();
+		Assert.Equal((int)CharacterType.MERCENARY, GameData.curCharacter);
+		Assert.NotNull(GameObject.Find("Merc(Clone)"));
+		Assert.Empty(Host.Exceptions);
+	}
+
+	[Fact]
+	public void CoinsMenuNamesItemsAndCounterCountsUp() {
+		Start();
+		gc.OpenCoinsMenu();
+		Host.Step();
+		Assert.Equal("1000 Coins", Txt("CoinsNameText"));
+		Pick(gc.coinsMenu.scrollBox, 2, 3);
+		Assert.Equal("10000 Coins", Txt("CoinsNameText"));
+		gc.deathMenu.OnAdDone();
+		Host.Step();
+		Assert.Equal("+20", Txt("PlusCoins"));
+		int shown = int.Parse(Txt("CoinText"));
+		Assert.InRange(shown, 1, 19);
+		Host.Run(1f);
+		Assert.Equal("20", Txt("CoinText"));
+		Assert.Null(GameObject.Find("PlusCoins"));
+		Assert.Empty(Host.Exceptions);
+	}
+
+	[Fact]
+	public void PremiumStaysUnpaidUntilApprovedThenDoublesXP() {
+		Start();
+		gc.OpenCharacterMenu();
+		Pick(gc.characterMenu.scrollBox, 13, 14);
+		Assert.Equal("GENETICIST", Txt("CharNameText"));
+		Click("CharBuyButton");
+		Assert.False(GameData.IsCharacterUnlocked(CharacterType.GENETICIST));
+		Host.ApprovePurchases = true;
+		Click("CharBuyButton");
+		Assert.True(GameData.IsCharacterUnlocked(CharacterType.GENETICIST));
+		Assert.NotNull(GameObject.Find("CharPlayButton"));
+		Assert.Null(GameObject.Find("CharBuyButton"));
+		gc.OpenPlayMenu(false);
+		Die(20);
+		Host.Run(3f);
+		Assert.Equal(40, 50 - GameData.GetXPRemaining());
+		Assert.Equal("+0 XP x2", gc.deathMenu.xpHopScoreText.text);
+		Assert.Empty(Host.Exceptions);
+	}
+
+	[Fact]
+	public void ShareAndLinksOpen() {
+		Start();
+		Die(7);
+		Click("SharingButton");
+		Assert.True(Click("ShareImageButton"));
+		gc.deathMenu.TweetUsPressed();
+		Assert.Equal(2, Host.Shares.Count);
+		Assert.Equal(DeathCamera.Instance.GetComponent<Camera>().targetTexture.width, Host.Shares[0].Item1.width);
+		Assert.Contains("I scored 7 hops", Host.Shares[1].Item2);
+		OpenAppLink links = gc.deathMenu.GetComponent<OpenAppLink>();
+		links.OpenFBUrl();
+		Host.Run(1.2f);
+		Assert.Equal(new[] { "fb://profile/YOUR_FACEBOOK_PAGE_ID", "https://www.facebook.com/YOUR_FACEBOOK_PAGE_ID" }, Host.OpenedUrls);
+		Click("SettingsButton");
+		Click("SupportButton");
+		Assert.Equal("mailto:support@studio.example?subject=Feedback%20on%20Jurassic%20Hopper&body=", Host.OpenedUrls[2]);
+		Assert.Empty(Host.Exceptions);
+	}
+
+	[Fact]
+	public void PromoButtonFetchesIconAndLinkOnce() {
+		TcpListener free = new TcpListener(IPAddress.Loopback, 0);
+		free.Start();
+		string url = "http://127.0.0.1:" + ((IPEndPoint)free.LocalEndpoint).Port + "/";
+		free.Stop();
+		byte[] png = Convert.FromBase64String("iVBORw0KGgoAAAANSUhEUgAAAAEAAAABCAYAAAAfFcSJAAAADUlEQVR42mNkYPhfDwAChwGA60e6kgAAAABJRU5ErkJggg==");
+		using HttpListener http = new HttpListener();
+		http.Prefixes.Add(url);
+		http.Start();
+		Task.Run(() => {
+			while (http.IsListening) {
+				HttpListenerContext c;
+				try {
+					c = http.GetContext();
+				} catch (HttpListenerException) {
+					return;
+				}
+				byte[] body = c.Request.Url.AbsolutePath.EndsWith(".png") ? png : Encoding.UTF8.GetBytes("https://promo.example/app");
+				c.Response.OutputStream.Write(body, 0, body.Length);
+				c.Response.Close();
+			}
+		});
+		Host.Reset();
+		PlayerPrefs.SetInt("numSessions", 2);
+		PlayScene.Build(3);
+		PromoButton promo = UnityEngine.Object.FindObjectOfType<PromoButton>();
+		promo.textureQueryUrl = url + "icon.png";
+		promo.destinationQueryUrl_and = url + "link.txt";
+		Renderer icon = promo.objectToTexture.GetComponent<Renderer>();
+		Stopwatch clock = Stopwatch.StartNew();
+		do {
+			Host.Step();
+			System.Threading.Thread.Sleep(5);
+		} while (!icon.enabled && clock.ElapsedMilliseconds < 10000);
+		Assert.True(icon.enabled);
+		Assert.Equal(1, icon.material.mainTexture.width);
+		promo.OnClick();
+		Host.Step();
+		Assert.Equal(new[] { "https://promo.example/app" }, Host.OpenedUrls);
+		Assert.Equal(1, GameData.promoPressed);
+		Assert.True(promo == null);
+		MainPlayer.Instance.Squash();
+		Application.LoadLevel("Play");
+		Host.Step();
+		promo = UnityEngine.Object.FindObjectOfType<PromoButton>();
+		promo.textureQueryUrl = url + "icon.png";
+		promo.destinationQueryUrl_and = url + "link.txt";
+		for (clock.Restart(); promo != null && clock.ElapsedMilliseconds < 10000; System.Threading.Thread.Sleep(5)) {
+			Host.Step();
+			Assert.False(promo != null && promo.objectToTexture.GetComponent<Renderer>().enabled);
+		}
+		Assert.True(promo == null);
+		Assert.Single(Host.OpenedUrls);
+		Assert.Empty(Host.Exceptions);
+	}
+}

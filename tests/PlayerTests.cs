@@ -1,0 +1,259 @@
+using UnityEngine;
+using Xunit;
+
+public class PlayerTests {
+	MainPlayer p;
+	GameController gc;
+
+	void Start(int seed = 1, bool tutorial = true) {
+		Host.Reset();
+		if (!tutorial) {
+			GameData.hasDoneTutorial = 1;
+			GameData.Save();
+		}
+		PlayScene.Build(seed);
+		Host.Step();
+		p = MainPlayer.Instance;
+		gc = GameController.GetGameController();
+	}
+
+	static void Hop(Vector2 dir) {
+		Program.Hop(dir);
+	}
+
+	static void NoExceptions() {
+		Assert.Empty(Host.Exceptions);
+	}
+
+	Vector3 Cell() {
+		Vector3 g = p.GroundPosition();
+		return new Vector3(Mathf.Round(g.x), 0f, Mathf.Round(g.z));
+	}
+
+	void Place(int x, Slice s) {
+		p.transform.position = new Vector3(x, s.SurfaceHeight(), s.Index());
+	}
+
+	static T Volume<T>(Vector3 at) where T : Component {
+		GameObject go = new GameObject(typeof(T).Name);
+		go.transform.position = at;
+		go.AddComponent<BoxCollider>().isTrigger = true;
+		return go.AddComponent<T>();
+	}
+
+	Slice FindSlice(System.Func<Slice, bool> want) {
+		MapGenerator map = MapGenerator.Instance;
+		for (int n = 0; n < 400; n++) {
+			for (int i = 1; i < 19; i++) {
+				if (want(map.SliceAtIndex(i))) {
+					return map.SliceAtIndex(i);
+				}
+			}
+			map.UpdateProgress(map.SliceAtIndex(19).Index());
+		}
+		return null;
+	}
+
+	void DiesAndMenuOpens() {
+		Assert.True(p.IsDead());
+		Assert.Equal(0, GameData.playerHealth);
+		Host.Run(2f);
+		Assert.Equal(MenuType.DEATH, GameController.curMenuType);
+		Assert.True(gc.deathMenu.gameObject.activeSelf);
+		Assert.False(gc.startMenu.gameObject.activeSelf);
+	}
+
+	[Fact]
+	public void J1_StartScreenOpensAndFirstHopDismissesIt() {
+		Start();
+		Assert.Equal(MenuType.MAIN, GameController.curMenuType);
+		Assert.True(gc.startMenu.gameObject.activeSelf);
+		Assert.False(gc.startMenu.cameraButton.activeSelf);
+		Assert.Equal(AdController.IsRewardedLoaded(), gc.startMenu.heartButton.activeSelf);
+		gc.startMenu.OpenSocialMenu();
+		Assert.True(gc.startMenu.socialAnim.IsPlaying("socialUiIn"));
+		gc.startMenu.OpenSocialMenu();
+		Assert.True(gc.startMenu.socialAnim.IsPlaying("socialUiOut"));
+		InControl.InputManager.ActiveDevice.DPad.Set(Vector2.up);
+		Host.Step();
+		InControl.InputManager.ActiveDevice.DPad.Set(Vector2.zero);
+		Assert.True(gc.startMenu.anim.IsPlaying("TitleOut"));
+		Assert.True(gc.startMenu.gameObject.activeSelf);
+		Host.Run(0.3f);
+		Assert.False(gc.startMenu.gameObject.activeSelf);
+		NoExceptions();
+	}
+
+	[Fact]
+	public void J3_HopsForwardScoreFurthestRowAndTextShowsIt() {
+		Start();
+		Assert.Equal(new Vector3(5, 0, 0), Cell());
+		Hop(Vector2.up);
+		Hop(Vector2.up);
+		Assert.Equal(new Vector3(5, 0, 2), Cell());
+		Assert.Equal(2, GameData.GetScore());
+		Hop(Vector2.down);
+		Assert.Equal(1, p.SliceIndex());
+		Assert.Equal(2, GameData.GetScore());
+		Host.Step();
+		Assert.Equal("2", GameObject.Find("ScoreText").GetComponent<UnityEngine.UI.Text>().text);
+		Assert.Equal(12, MapGenerator.Instance.SliceAtIndex(19).Index());
+		NoExceptions();
+	}
+
+	[Fact]
+	public void J8_DamageLowersHeartsThenDeathCrumblesAndOpensDeathMenu() {
+		Start();
+		HeartScript hearts = Object.FindObjectOfType<HeartScript>();
+		Assert.False(p.Damage(2));
+		Host.Step();
+		Assert.Equal(3, GameData.playerHealth);
+		Assert.True(hearts.heart3.activeSelf);
+		Assert.False(hearts.heart4.activeSelf);
+		Assert.True(p.Damage(3));
+		Assert.Null(p.GetComponentInChildren<Hero>().parts[0].transform.parent);
+		DiesAndMenuOpens();
+		NoExceptions();
+	}
+
+	[Fact]
+	public void J15_PauseStopsTheWorldAndCountdownResumes() {
+		Start();
+		gc.Pause(true);
+		Assert.Equal(GameState.PAUSED, GameData.gameState);
+		Hop(Vector2.up);
+		Assert.Equal(0, p.SliceIndex());
+		CountDown cd = gc.countDown;
+		Assert.True(cd.gameObject.activeSelf);
+		cd.Go();
+		Host.Run(2.5f);
+		Assert.Equal("1", cd.textObj.text);
+		Assert.Equal(GameState.PAUSED, GameData.gameState);
+		Host.Run(0.6f);
+		Assert.Equal(GameState.RUNNING, GameData.gameState);
+		Assert.False(cd.gameObject.activeSelf);
+		Hop(Vector2.up);
+		Assert.Equal(1, p.SliceIndex());
+		NoExceptions();
+	}
+
+	[Fact]
+	public void J4_HopOntoALogRidesItAndLeavingTheFieldKills() {
+		Start(3, false);
+		Slice water = FindSlice(s => s is Liquid && !(MapGenerator.Instance.SliceAt(s.Index() - 1) is Liquid));
+		Slice before = MapGenerator.Instance.SliceAt(water.Index() - 1);
+		int x = -1;
+		for (int n = 0; n < 600 && x < 0; n++) {
+			Host.Step();
+			for (int i = 1; i < 9 && x < 0; i++) {
+				if (before.Walkable(i) && water.FloaterAt(i, 0.2f) != null && water.FloaterAt(i, 0.6f) != null) {
+					x = i;
+				}
+			}
+		}
+		Place(x, before);
+		Hop(Vector2.up);
+		Assert.False(p.IsDead());
+		Assert.Equal(water.Index(), p.SliceIndex());
+		float x0 = p.transform.position.x;
+		Host.Step();
+		Assert.NotEqual(x0, p.transform.position.x);
+		Host.Run(15f);
+		DiesAndMenuOpens();
+		NoExceptions();
+	}
+
+	[Fact]
+	public void HopIntoOpenWaterDrowns() {
+		Start(3, false);
+		Slice water = FindSlice(s => s is Liquid && !(MapGenerator.Instance.SliceAt(s.Index() - 1) is Liquid));
+		Slice before = MapGenerator.Instance.SliceAt(water.Index() - 1);
+		int x = -1;
+		for (int n = 0; n < 600 && x < 0; n++) {
+			Host.Step();
+			for (int i = 0; i < 10 && x < 0; i++) {
+				if (before.Walkable(i) && water.FloaterAt(i, 0f) == null && water.FloaterAt(i, 0.5f) == null) {
+					x = i;
+				}
+			}
+		}
+		Place(x, before);
+		Hop(Vector2.up);
+		DiesAndMenuOpens();
+		NoExceptions();
+	}
+
+	[Fact]
+	public void J5_HerderDamagesSquashingHerderCarAndPoisonPlantKill() {
+		Start();
+		Volume<Herder>(p.transform.position);
+		Host.Step();
+		Assert.Equal(4, GameData.playerHealth);
+		Volume<PlayerHarmingVolume>(p.transform.position).damage = 1;
+		Host.Step();
+		Assert.Equal(3, GameData.playerHealth);
+		Volume<Herder>(p.transform.position).doesSquash = true;
+		Host.Step();
+		DiesAndMenuOpens();
+
+		Start();
+		Volume<Car>(p.transform.position);
+		Host.Step();
+		Assert.True(p.IsDead());
+		NoExceptions();
+	}
+
+	[Fact]
+	public void ObstaclesAndTheFieldsEdgeBlockHops() {
+		Start(1, false);
+		Slice start = MapGenerator.Instance.SliceAt(0);
+		Place(0, start);
+		Hop(Vector2.left);
+		Assert.Equal(new Vector3(0, 0, 0), Cell());
+		Assert.True(p.transform.forward == Vector3.left);
+		Place(9, start);
+		Hop(Vector2.right);
+		Assert.Equal(new Vector3(9, 0, 0), Cell());
+		Slice row = FindSlice(s => !s.Walkable(3) && MapGenerator.Instance.SliceAt(s.Index() - 1) != null && MapGenerator.Instance.SliceAt(s.Index() - 1).Walkable(3));
+		Place(3, MapGenerator.Instance.SliceAt(row.Index() - 1));
+		Hop(Vector2.up);
+		Assert.Equal(new Vector3(3, 0, row.Index() - 1), Cell());
+		Assert.Equal(0, GameData.GetScore());
+		NoExceptions();
+	}
+
+	[Fact]
+	public void ScoreStartsAtZeroEachRunAndTopScoreIsKept() {
+		Start();
+		Hop(Vector2.up);
+		Hop(Vector2.up);
+		Hop(Vector2.up);
+		p.Squash();
+		Host.Run(2f);
+		gc.OpenPlayMenu(true);
+		Host.Step();
+		Host.Step();
+		p = MainPlayer.Instance;
+		Assert.Equal(0, GameData.GetScore());
+		Assert.Equal(3, GameData.GetTopScore());
+		Assert.Equal(5, GameData.playerHealth);
+		Hop(Vector2.up);
+		Assert.Equal(1, GameData.GetScore());
+		Assert.Equal(3, GameData.GetTopScore());
+		NoExceptions();
+	}
+
+	[Fact]
+	public void DamageKillsOnlyOnceAtZeroHealth() {
+		Start();
+		Assert.False(p.Damage(4));
+		Assert.False(p.Damage(0));
+		Assert.Equal(1, GameData.playerHealth);
+		Assert.True(p.Damage(5));
+		Assert.Equal(0, GameData.playerHealth);
+		Assert.False(p.Damage(1));
+		Hop(Vector2.up);
+		Assert.Equal(0, p.SliceIndex());
+		NoExceptions();
+	}
+}
