@@ -3,7 +3,8 @@ using UnityEngine.UI;
 
 // The effect objects of Unity's "Play" scene (weather, sun, ambient sound, listener, gamepad menu support), as the editor would hold them.
 public static class EffectsScene {
-	public const string AmbientTriggerPath = "Prefabs/Effects/AmbientSoundTrigger";
+	const string AmbientTriggerPath = "Prefabs/Effects/AmbientSoundTrigger";
+	static GameObject drop;
 
 	public static void Build() {
 		Transform cam = GameObject.Find("Main Camera").transform;
@@ -14,8 +15,10 @@ public static class EffectsScene {
 		sun.AddComponent<Light>();
 		sun.AddComponent<Sun>();
 
-		GameObject drop = Host.Prefab("Raindrop");
-		drop.AddComponent<LineRenderer>();
+		if (drop == null) {
+			drop = Host.Prefab("Raindrop");
+			drop.AddComponent<LineRenderer>();
+		}
 		GameObject rain = new GameObject("RainEffect");
 		rain.transform.SetParent(cam, false);
 		rain.transform.position = new Vector3(5f, 0f, 2f);

@@ -60,7 +60,7 @@ public static class EnemyPrefabs {
 		go.layer = 9;
 		BoxCollider box = go.AddComponent<BoxCollider>();
 		box.center = new Vector3(0f, size * 0.5f, 0f);
-		box.size = new Vector3(size * 0.8f, size, size * 0.8f);
+		box.size = new Vector3(size * 0.8f, size + 0.2f, size * 0.8f);
 		go.AddComponent<AudioSource>();
 		go.AddComponent<Animation>();
 		T enemy = go.AddComponent<T>();
@@ -141,7 +141,7 @@ public static class EnemyPrefabs {
 		GameObject blast = Host.Prefab("GrenadeExplosion");
 		BoxCollider area = blast.AddComponent<BoxCollider>();
 		area.isTrigger = true;
-		area.size = new Vector3(3f, 2f, 3f);
+		area.size = new Vector3(3f, 10f, 3f);
 		blast.AddComponent<Light>();
 		PlayerHarmingExplosion explosion = blast.AddComponent<PlayerHarmingExplosion>();
 		explosion.duration = 0.4f;

@@ -31,6 +31,9 @@ public static class MenuScene {
 		}
 		Purchaser pu = Object.FindObjectOfType<Purchaser>();
 		if (pu != null) {
+			if (pu.GetComponent<AudioSource>() == null) {
+				pu.gameObject.AddComponent<AudioSource>();
+			}
 			typeof(Purchaser).GetField("scrollItems", BindingFlags.NonPublic | BindingFlags.Instance).SetValue(pu, gc.characterMenu.scrollBox);
 		}
 	}
@@ -58,7 +61,6 @@ public static class MenuScene {
 		bar.doneXPMessageObj = d.gameObject;
 		bar.doneXPMessage = "DoneXPLeveling";
 		d.xpBarAnim = Anim(bar.gameObject, "XPBarIn", "XPBarOut");
-		d.rewardTimer = Go("RewardTimer", t).AddComponent<SampleTimerWiz>();
 		Blanks.Fill(d);
 		return d;
 	}
@@ -125,7 +127,7 @@ public static class MenuScene {
 		RectTransform bar = Rect("UpgradeBarFill", tu.transform);
 		Text timedPrice = Txt("UpgradePriceText", tu.transform), trophies = Txt("WeaponTrophyText", wu.transform);
 		GameObject timedBuy = Btn("UpgradeBuyButton", tu.transform, null);
-		foreach (UpgradeItemType type in System.Enum.GetValues(typeof(UpgradeItemType))) {
+		for (UpgradeItemType type = 0; type <= UpgradeItemType.Chainsaw; type++) {
 			if (type < UpgradeItemType.Pistol) {
 				MenuItemTimed m = Item<MenuItemTimed>(w.scrollBox, type + "Upgrade");
 				m.type = type;
@@ -160,7 +162,7 @@ public static class MenuScene {
 		l.priceObj = Txt("LootBoxPriceText", lu.transform);
 		l.nameObj = nameObj;
 		l.price = 200;
-		l.lidBob = Anim(Go("Lid", l.transform), "LidBob");
+		Blanks.Fill(l);
 		Btn("LootBoxBuyButton", lu.transform, l.BuyPressed);
 		return w;
 	}
@@ -232,7 +234,7 @@ public static class MenuScene {
 		s.soundOffButton = Btn("SoundOffButton", t, s.turnOnSound);
 		s.graphicsHighButton = Btn("GraphicsHighButton", t, () => s.SetQualityMode(true));
 		s.graphicsLowButton = Btn("GraphicsLowButton", t, () => s.SetQualityMode(false));
-		s.signOutButton = Btn("SignOutButton", t, s.SignOut);
+		Blanks.Fill(s);
 		SendEmailToSupport e = s.gameObject.AddComponent<SendEmailToSupport>();
 		e.appName = "Jurassic Hopper";
 		Btn("SupportButton", t, e.SendEmail);
@@ -240,7 +242,7 @@ public static class MenuScene {
 	}
 
 	static ScrollBox3D Scroll(Transform menu, float x) {
-		Vector3 at = new Vector3(x, -100f, 0f);
+		Vector3 at = Vector3.right * x;
 		Go("Selector", menu).AddComponent<BoxCollider>().transform.position = at + Vector3.forward * 5f;
 		spot = Go("SelectSpot", menu).transform;
 		spot.position = at + Vector3.forward * 2f;

@@ -40,6 +40,9 @@ public static class PlayScene {
 			hero.primaryAttackForceMultiplier = 1f;
 			hero.primaryAttackImpactStrength = ImpactStrength.Medium;
 			hero.hopAudios = new AudioClip[] { hop };
+			GameObject muzzle = Host.Prefab("Muzzle", h.transform);
+			muzzle.transform.localPosition = new Vector3(0f, 0.5f, 0.3f);
+			hero.primaryAttackTransforms = new Transform[] { muzzle.transform };
 			GameObject body = Host.Prefab("Body", h.transform);
 			body.AddComponent<MeshRenderer>();
 			body.AddComponent<BoxCollider>();
@@ -93,8 +96,9 @@ public static class PlayScene {
 			Make<RecordingManager>("RecordingManager");
 		}
 		Make<EventSystem>("EventSystem");
-		new GameObject("SoundsManager").AddComponent<AudioSource>();
-		Blanks.Fill(GameObject.Find("SoundsManager").AddComponent<SoundsManager>());
+		GameObject sounds = new GameObject("SoundsManager");
+		sounds.AddComponent<AudioSource>();
+		Blanks.Fill(sounds.AddComponent<SoundsManager>());
 		Make<MapGenerator>("MapGenerator");
 		GameController gc = Make<GameController>("GameController");
 
@@ -130,44 +134,28 @@ public static class PlayScene {
 		tc.shootUpFlasher.gameObject.AddComponent<UnityEngine.UI.Image>();
 
 		Make<HeartScript>("HeartScript");
-		new GameObject("ScoreText").AddComponent<UnityEngine.UI.Text>();
-		Blanks.Fill(GameObject.Find("ScoreText").AddComponent<ScoreText>());
+		GameObject score = new GameObject("ScoreText");
+		score.AddComponent<UnityEngine.UI.Text>();
+		Blanks.Fill(score.AddComponent<ScoreText>());
 		gc.countDown = Make<CountDown>("CountDown");
 		gc.countDown.gc = gc;
 		gc.countDown.gameObject.SetActive(false);
 
 		MenuScene.Build(gc);
-		BlankMenus(gc);
+		StartMenu(gc);
 		EffectsScene.Build();
 	}
 
-	static void BlankMenus(GameController gc) {
-		if (gc.startMenu == null) {
-			StartMenuController sm = Make<StartMenuController>("StartMenu");
-			Clips(sm.anim, "TitleIn", "TitleOut");
-			Clips(sm.everyplayAnim, "everyPlayuiIn", "everyPlayuiOut");
-			Clips(sm.socialAnim, "socialUiIn", "socialUiOut");
-			sm.dismissButton.AddComponent<UnityEngine.UI.Button>().onClick.AddListener(sm.Dismiss);
-			gc.startMenu = sm;
+	static void StartMenu(GameController gc) {
+		if (gc.startMenu != null) {
+			return;
 		}
-		if (gc.deathMenu == null) {
-			gc.deathMenu = Make<DeathMenuController>("DeathMenu");
-		}
-		if (gc.characterMenu == null) {
-			gc.characterMenu = Make<CharacterMenuController>("CharacterMenu");
-		}
-		if (gc.weaponsMenu == null) {
-			gc.weaponsMenu = Make<WeaponMenuController>("WeaponsMenu");
-		}
-		if (gc.coinsMenu == null) {
-			gc.coinsMenu = Make<CoinsMenuController>("CoinsMenu");
-		}
-		if (gc.lootBoxMenu == null) {
-			gc.lootBoxMenu = Make<LootBoxMenuController>("LootBoxMenu");
-		}
-		if (gc.settingsMenu == null) {
-			gc.settingsMenu = Make<SettingsMenuController>("SettingsMenu");
-		}
+		StartMenuController sm = Make<StartMenuController>("StartMenu");
+		Clips(sm.anim, "TitleIn", "TitleOut");
+		Clips(sm.everyplayAnim, "everyPlayuiIn", "everyPlayuiOut");
+		Clips(sm.socialAnim, "socialUiIn", "socialUiOut");
+		sm.dismissButton.AddComponent<UnityEngine.UI.Button>().onClick.AddListener(sm.Dismiss);
+		gc.startMenu = sm;
 	}
 
 	public static void Clips(Animation anim, params string[] names) {

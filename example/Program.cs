@@ -37,6 +37,7 @@ public static class Program {
 			Host.Exceptions.Clear();
 		}
 		Console.Write(State());
+		// the end of input quits: Unity destroys every object
 		foreach (GameObject g in Object.FindObjectsOfType<GameObject>()) {
 			Object.Destroy(g);
 		}

@@ -71,6 +71,7 @@ public class EnemyTests {
 		Dilophosaurus d = Dilophosaurus.Create(Row(0), 9);
 		Host.Run(0.4f);
 		At(r, 3f, 0f);
+		Assert.True(r.transform.forward == Vector3.right);
 		Host.Run(0.4f);
 		Assert.NotNull(Object.FindObjectOfType<EnemyProjectile>());
 		Host.Run(2f);
@@ -80,7 +81,7 @@ public class EnemyTests {
 	}
 
 	[Fact]
-	public void J7_BeamHeroKillsARaptorIntoGibsAndTheRifleIsSpent() {
+	public void J7_BeamAndProjectileHeroesKillRaptorsIntoGibsAndTheRifleIsSpent() {
 		Start();
 		Raptor r = HeldRaptorAhead();
 		Gibs body = r.GetComponentInChildren<Gibs>();
@@ -89,6 +90,11 @@ public class EnemyTests {
 		Assert.True(body.IsGibbing());
 		Assert.Null(body.transform.parent);
 		Assert.True(Row(0).Claim(8));
+
+		Start(1);
+		r = HeldRaptorAhead();
+		Fire(1.5f);
+		Assert.True(r == null);
 
 		Start(9);
 		r = HeldRaptorAhead();
@@ -250,13 +256,31 @@ public class EnemyTests {
 	}
 
 	[Fact]
+	public void MeleeWeaponHitsWhatItsSweepMeetsAndBurnsOut() {
+		Start();
+		Raptor r = HeldRaptorAhead();
+		MeleeWeapon saw = new GameObject("Saw").AddComponent<MeleeWeapon>();
+		saw.range = 2f;
+		saw.radius = 0.5f;
+		saw.damage = 1;
+		saw.ammo = 2f;
+		saw.attackBurnRate = 1f;
+		saw.idleBurnRate = 1f;
+		saw.TriggerDown();
+		Assert.False(saw.Attack(Vector3.up * 0.5f, Vector3.right));
+		Assert.Equal(1, r.Health());
+		Assert.True(saw.Advance(1f));
+		Assert.Empty(Host.Exceptions);
+	}
+
+	[Fact]
 	public void RaptorHopsOntoALogAndRidesIt() {
 		Start();
 		MapGenerator map = MapGenerator.Instance;
 		Slice water = null;
 		for (int n = 0; n < 400 && water == null; n++) {
 			map.UpdateProgress(map.SliceAtIndex(19).Index());
-			if (map.SliceAtIndex(10) is Liquid && !(map.SliceAtIndex(9) is Liquid)) {
+			if (map.SliceAtIndex(10) is Liquid && map.SliceAtIndex(9) is Jungle) {
 				water = map.SliceAtIndex(10);
 			}
 		}
@@ -265,12 +289,13 @@ public class EnemyTests {
 		}
 		int k = water.Index();
 		p.transform.position = new Vector3(5f, 0f, k + 1);
+		Block(k - 2, 0, 1, 2, 3, 4, 5, 6, 7, 8, 9);
 		int x = 0;
 		while (!Row(k - 1).Walkable(x)) {
 			x++;
 		}
 		Raptor r = Raptor.Create(Row(k - 1), x);
-		for (int i = 0; i < 900 && r.transform.position.z != k; i++) {
+		for (int i = 0; i < 600 && r.transform.position.z != k; i++) {
 			Host.Step();
 		}
 		Assert.Equal((float)k, r.transform.position.z);

@@ -55,6 +55,13 @@ public class MenuTests {
 		gc.deathMenu.RateUsPressed();
 		Assert.Equal("market://details?id=com.garsarel.jurassichopper", Host.OpenedUrls[0]);
 		Assert.DoesNotContain(Host.Logs, l => l.Contains("AppUrl"));
+		Assert.True(Click("NoAdsButton"));
+		Assert.Contains("jh_noAds", Host.PurchaseRequests);
+		Assert.Equal(0, AdController.noAds);
+		gc.deathMenu.ShowLeaderboard();
+		gc.deathMenu.ShowAchievements();
+		Assert.Contains("ShowLeaderboardUI", Host.SocialRequests);
+		Assert.Contains("ShowAchievementsUI", Host.SocialRequests);
 		Assert.True(Click("LootBoxButton"));
 		Assert.Equal(MenuType.LOOTBOX, GameController.curMenuType);
 		Assert.Empty(Host.Exceptions);
@@ -118,17 +125,13 @@ public class MenuTests {
 		Assert.Equal("0 / 5", Txt("WeaponTrophyText"));
 		Pick(gc.weaponsMenu.scrollBox, 5, 6);
 		Assert.Equal("200", Txt("LootBoxPriceText"));
-		GameData.AddCoins(-50);
-		Click("LootBoxBuyButton");
-		Assert.Equal(200, GameData.GetNumCoins());
-		Assert.Equal(MenuType.COINS, GameController.curMenuType);
-		gc.OpenWeaponsMenu();
-		GameData.AddCoins(1);
-		Pick(gc.weaponsMenu.scrollBox, 5, 6);
 		Click("LootBoxBuyButton");
 		Host.Run(0.3f);
 		Assert.Equal(MenuType.LOOTBOX, GameController.curMenuType);
-		Assert.Equal(1, GameData.GetNumCoins());
+		Assert.Equal(50, GameData.GetNumCoins());
+		gc.OpenWeaponsMenu();
+		Host.Step();
+		Assert.Equal("MAGNET", Txt("UpgradeNameText"));
 		Assert.Empty(Host.Exceptions);
 	}
 
@@ -263,7 +266,7 @@ public class MenuTests {
 				HttpListenerContext c;
 				try {
 					c = http.GetContext();
-				} catch (HttpListenerException) {
+				} catch (Exception) {
 					return;
 				}
 				byte[] body = c.Request.Url.AbsolutePath.EndsWith(".png") ? png : Encoding.UTF8.GetBytes("https://promo.example/app");

@@ -5,12 +5,10 @@ public class PlayerTests {
 	MainPlayer p;
 	GameController gc;
 
-	void Start(int seed = 1, bool tutorial = true) {
+	void Start(int seed = 1, bool tutorial = true, int hero = 0) {
 		Host.Reset();
-		if (!tutorial) {
-			GameData.hasDoneTutorial = 1;
-			GameData.Save();
-		}
+		PlayerPrefs.SetInt("hasDoneTutorial", tutorial ? 0 : 1);
+		PlayerPrefs.SetInt("curCharacter", hero);
 		PlayScene.Build(seed);
 		Host.Step();
 		p = MainPlayer.Instance;
@@ -85,19 +83,32 @@ public class PlayerTests {
 	}
 
 	[Fact]
-	public void J3_HopsForwardScoreFurthestRowAndTextShowsIt() {
+	public void J3_HopsScoreFurthestRowHintsShowAndCameraFollows() {
 		Start();
+		TutorialController tc = Object.FindObjectOfType<TutorialController>();
 		Assert.Equal(new Vector3(5, 0, 0), Cell());
 		Hop(Vector2.up);
 		Hop(Vector2.up);
-		Assert.Equal(new Vector3(5, 0, 2), Cell());
-		Assert.Equal(2, GameData.GetScore());
+		Hop(Vector2.up);
+		Assert.Equal(new Vector3(5, 0, 3), Cell());
+		Assert.True(tc.turnLeftGUI.gameObject.activeSelf);
+		Hop(Vector2.right);
+		Hop(Vector2.right);
+		Hop(Vector2.up);
+		Assert.Equal(new Vector3(7, 0, 4), Cell());
+		Assert.True(tc.turnRightGUI.gameObject.activeSelf);
+		Assert.False(tc.turnLeftGUI.gameObject.activeSelf);
 		Hop(Vector2.down);
-		Assert.Equal(1, p.SliceIndex());
-		Assert.Equal(2, GameData.GetScore());
-		Host.Step();
-		Assert.Equal("2", GameObject.Find("ScoreText").GetComponent<UnityEngine.UI.Text>().text);
-		Assert.Equal(12, MapGenerator.Instance.SliceAtIndex(19).Index());
+		Assert.Equal(3, p.SliceIndex());
+		Assert.Equal(4, GameData.GetScore());
+		Assert.Equal(14, MapGenerator.Instance.SliceAtIndex(19).Index());
+		Host.Run(1f);
+		ScoreText st = Object.FindObjectOfType<ScoreText>();
+		Assert.Equal("4", st.GetComponent<UnityEngine.UI.Text>().text);
+		Assert.Equal("TOP 4", st.topScore.text);
+		Vector3 cam = Camera.main.transform.position;
+		Assert.InRange(cam.x, 5.5f, 6.1f);
+		Assert.InRange(cam.z, 4.5f, 5.5f);
 		NoExceptions();
 	}
 
@@ -158,7 +169,10 @@ public class PlayerTests {
 		float x0 = p.transform.position.x;
 		Host.Step();
 		Assert.NotEqual(x0, p.transform.position.x);
-		Host.Run(15f);
+		for (int n = 0; n < 900 && !p.IsDead(); n++) {
+			Host.Step();
+		}
+		Assert.True(p.transform.position.x < -0.5f || p.transform.position.x > 9.5f);
 		DiesAndMenuOpens();
 		NoExceptions();
 	}
@@ -200,6 +214,27 @@ public class PlayerTests {
 		Volume<Car>(p.transform.position);
 		Host.Step();
 		Assert.True(p.IsDead());
+		NoExceptions();
+	}
+
+	[Fact]
+	public void HeldWeaponFiresUntilSpentThenTheHeroAttacks() {
+		Start(1, true, (int)CharacterType.ROB);
+		Weapon rifle = p.GetComponentInChildren<Weapon>();
+		Assert.NotNull(p.GetComponentInChildren<PlayerWeaponModel>());
+		InControl.InputManager.ActiveDevice.Action1.Set(1f);
+		Host.Run(1f);
+		Assert.True(rifle.IsAttacking());
+		Assert.InRange(rifle.ammo, 5f, 7f);
+		Host.Run(2.5f);
+		Assert.True(rifle == null);
+		Assert.Null(p.GetComponentInChildren<Weapon>());
+		Assert.True(p.GetComponentInChildren<Hero>().IsAttacking());
+		Assert.NotNull(Object.FindObjectOfType<Projectile>());
+		InControl.InputManager.ActiveDevice.Action1.Set(0f);
+		Host.Step();
+		Host.Step();
+		Assert.False(p.GetComponentInChildren<Hero>().IsAttacking());
 		NoExceptions();
 	}
 

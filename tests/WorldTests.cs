@@ -20,13 +20,11 @@ public class WorldTests {
 
 	static bool Reachable(Slice prev, Slice s) {
 		for (int x = 0; x < 10; x++) {
-			if (s.Traversability()[x] && s.Walkable(x) && (prev is Liquid || prev.Traversability()[x])) {
-				return true;
+			if (!(prev is Liquid || prev.Traversability()[x])) {
+				continue;
 			}
-		}
-		for (int x = 0; x < 10; x++) {
-			if (prev.Traversability()[x] && s.Walkable(x)) {
-				for (int y = x; y >= 0 && y < 10 && s.Walkable(y); y += (y >= x ? 1 : -1)) {
+			for (int dir = -1; dir <= 1; dir += 2) {
+				for (int y = x; y >= 0 && y < 10 && s.Walkable(y); y += dir) {
 					if (s.Traversability()[y]) {
 						return true;
 					}
@@ -60,6 +58,17 @@ public class WorldTests {
 		}
 		foreach (Enemy e in Object.FindObjectsOfType<Enemy>()) {
 			Assert.True(e.transform.position.z >= map.SliceAtIndex(0).Index() - 0.5f);
+		}
+		Assert.Empty(Host.Exceptions);
+	}
+
+	[Fact]
+	public void PlantsNeverCutANarrowPath() {
+		Scene();
+		for (int i = 0; i < 40; i++) {
+			Slice gate = Pen.CreateEntrance(2 * i, full);
+			Slice plants = Jungle.CreatePlants(2 * i + 1, gate.Traversability());
+			Assert.True(Reachable(gate, plants), "row " + plants.Index());
 		}
 		Assert.Empty(Host.Exceptions);
 	}
@@ -103,6 +112,24 @@ public class WorldTests {
 		Assert.Same(log, water.FloaterAt(log.PositionAt(0).x + water.Speed(), 1f));
 		Assert.Equal(log.Length() - 1, log.IndexAt(log.PositionAt(log.Length() - 1).x));
 		Assert.Equal(Mathf.Sign(water.Speed()), Mathf.Sign(water.Force().x));
+		Assert.Empty(Host.Exceptions);
+	}
+
+	[Fact]
+	public void AnimatedFloaterCarriesWhatStandsOnIt() {
+		Scene();
+		Slice row = Centre.CreateBlank(5, full);
+		GameObject platform = new GameObject("Platform");
+		platform.AddComponent<AudioSource>();
+		AnimatedFloater floater = platform.AddComponent<AnimatedFloater>();
+		platform.transform.position = new Vector3(3f, 0f, 5f);
+		Host.Step();
+		Raptor raptor = Raptor.Create(row, 3);
+		floater.BindEnemy(raptor);
+		platform.transform.position += Vector3.right;
+		Host.Step();
+		Assert.Equal(4f, raptor.transform.position.x, 3);
+		Assert.Equal(30f, floater.Velocity().x, 2);
 		Assert.Empty(Host.Exceptions);
 	}
 

@@ -8,7 +8,6 @@ namespace UnityEngine.Events {
 	public class UnityEvent {
 		List<UnityAction> calls = new List<UnityAction>();
 		public void AddListener(UnityAction call) => calls.Add(call);
-		public void RemoveListener(UnityAction call) => calls.Remove(call);
 		public void Invoke() {
 			foreach (var call in calls.ToArray()) call();
 		}

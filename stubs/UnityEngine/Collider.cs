@@ -20,6 +20,7 @@ namespace UnityEngine {
 		[NonSerialized] Vector3 v, force, torque;
 		[NonSerialized] public Vector3 angularVelocity;
 		[NonSerialized] bool sleeping;
+		const float FixedStep = 0.02f;
 
 		public Vector3 velocity { get => v; set { v = value; sleeping = false; } }
 		public bool IsSleeping() => sleeping;
@@ -43,9 +44,9 @@ namespace UnityEngine {
 
 		internal void Integrate(float dt) {
 			if (isKinematic || sleeping) { force = torque = Vector3.zero; return; }
-			v += force / mass * dt;
+			v += force / mass * FixedStep;
 			if (useGravity) v += Physics.gravity * dt;
-			angularVelocity += torque / mass * dt;
+			angularVelocity += torque / mass * FixedStep;
 			force = torque = Vector3.zero;
 			transform.position += v * dt;
 			float w = angularVelocity.magnitude;

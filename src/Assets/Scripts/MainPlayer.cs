@@ -131,18 +131,16 @@ public class MainPlayer : MonoBehaviour {
 
 	void Attack (bool pressed) {
 		Weapon weapon = weapons.Count > 0 ? weapons[0] : null;
-		if (pressed) {
-			if (weapon != null) {
-				if (!triggerHeld) {
-					weapon.TriggerDown();
-				}
-				if (weapon.Attack(attackOffset, transform.forward)) {
-					Discard(weapon);
-				}
-			} else {
-				hero.TriggerDown();
-				hero.PrimaryAttack(attackOffset, transform.forward);
+		if (pressed && weapon != null) {
+			if (!weapon.IsAttacking()) {
+				weapon.TriggerDown();
 			}
+			if (weapon.Attack(attackOffset, transform.forward)) {
+				Discard(weapon);
+			}
+		} else if (pressed) {
+			hero.TriggerDown();
+			hero.PrimaryAttack(attackOffset, transform.forward);
 		} else if (triggerHeld) {
 			hero.TriggerUp();
 			if (weapon != null) {
@@ -159,7 +157,6 @@ public class MainPlayer : MonoBehaviour {
 		weapons.Remove(weapon);
 		weapon.Discard();
 		Destroy(weapon.gameObject);
-		triggerHeld = false;
 	}
 
 	void PlayClip (AudioClip clip) {

@@ -87,7 +87,6 @@ public class MenuCharactersPremium : MonoBehaviour {
 	}
 
 	public void PurchaseSucceeded() {
-		GameData.UnlockCharacter(type);
 		UpdateUI();
 	}
 }
