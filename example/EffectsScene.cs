@@ -22,7 +22,9 @@ public static class EffectsScene {
 		GameObject rain = new GameObject("RainEffect");
 		rain.transform.SetParent(cam, false);
 		rain.transform.position = new Vector3(5f, 0f, 2f);
-		rain.AddComponent<AudioSource>().clip = Clip("Rain", 4f);
+		AudioSource sound = rain.AddComponent<AudioSource>();
+		sound.clip = Clip("Rain", 4f);
+		sound.loop = true;
 		rain.AddComponent<ParticleSystem>();
 		RainEffect re = rain.AddComponent<RainEffect>();
 		re.range = new Vector3(6f, 2f, 6f);
@@ -71,6 +73,7 @@ public static class EffectsScene {
 		AudioSource s = Blanks.Child(owner, name).AddComponent<AudioSource>();
 		s.clip = Clip(name, 20f);
 		s.loop = true;
+		s.playOnAwake = false;
 		return s;
 	}
 

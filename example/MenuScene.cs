@@ -31,9 +31,6 @@ public static class MenuScene {
 		}
 		Purchaser pu = Object.FindObjectOfType<Purchaser>();
 		if (pu != null) {
-			if (pu.GetComponent<AudioSource>() == null) {
-				pu.gameObject.AddComponent<AudioSource>();
-			}
 			typeof(Purchaser).GetField("scrollItems", BindingFlags.NonPublic | BindingFlags.Instance).SetValue(pu, gc.characterMenu.scrollBox);
 		}
 	}
@@ -249,7 +246,9 @@ public static class MenuScene {
 		ScrollBox3D box = Go("Scroll", menu).AddComponent<ScrollBox3D>();
 		box.transform.position = at;
 		box.scrollPanel = Rect("Content", Rect("ScrollPanel", menu));
-		box.scrollPanel.parent.gameObject.AddComponent<ScrollRect>().content = box.scrollPanel;
+		ScrollRect sr = box.scrollPanel.parent.gameObject.AddComponent<ScrollRect>();
+		sr.content = box.scrollPanel;
+		sr.onValueChanged.AddListener(box.Scrolled);
 		return box;
 	}
 
@@ -263,6 +262,7 @@ public static class MenuScene {
 		p.growSize = 1.3f;
 		box.firstInList = box.transform.GetChild(0);
 		box.lastInList = g.transform;
+		box.scrollPanel.sizeDelta = new Vector2(0.5f * (box.transform.childCount - 1), 100f); // a d-pad tap (0.5) scrolls one item
 		return g.AddComponent<T>();
 	}
 

@@ -92,7 +92,7 @@ public static class PlayScene {
 			WorldPrefabs.Build(pf);
 			EnemyPrefabs.Build(pf);
 			Make<AdController>("AdController");
-			Make<Purchaser>("Purchaser");
+			Make<Purchaser>("Purchaser").gameObject.AddComponent<AudioSource>();
 			Make<RecordingManager>("RecordingManager");
 		}
 		Make<EventSystem>("EventSystem");
@@ -155,6 +155,11 @@ public static class PlayScene {
 		Clips(sm.everyplayAnim, "everyPlayuiIn", "everyPlayuiOut");
 		Clips(sm.socialAnim, "socialUiIn", "socialUiOut");
 		sm.dismissButton.AddComponent<UnityEngine.UI.Button>().onClick.AddListener(sm.Dismiss);
+		sm.heartButton.AddComponent<UnityEngine.UI.Button>().onClick.AddListener(() => AdController.Instance().ShowARewardedVideo());
+		OpenAppLink link = sm.gameObject.AddComponent<OpenAppLink>();
+		sm.facebookButton.AddComponent<UnityEngine.UI.Button>().onClick.AddListener(link.OpenFBUrl);
+		sm.twitterButton.AddComponent<UnityEngine.UI.Button>().onClick.AddListener(link.OpenTwitterUrl);
+		sm.youtubeButton.AddComponent<UnityEngine.UI.Button>().onClick.AddListener(link.OpenYoutubeUrl);
 		gc.startMenu = sm;
 	}
 
@@ -172,7 +177,7 @@ public static class PlayScene {
 		lineFader.AddComponent<LineFader>();
 		pf.lineFaderPrefab = lineFader;
 		GameObject lightning = Host.Prefab("LightningEffect");
-		lightning.AddComponent<LineRenderer>();
+		lightning.AddComponent<LineRenderer>().positionCount = 12;
 		LightningEffect le = lightning.AddComponent<LightningEffect>();
 		le.perturbPeriod = 0.05f;
 		le.perturbAmount = 0.2f;

@@ -105,6 +105,9 @@ public static class Program {
 		sb.AppendLine("score " + GameData.GetScore() + "  top " + GameData.GetTopScore() + "  coins " + GameData.GetNumCoins()
 			+ "  health " + GameData.playerHealth + "  level " + GameData.GetPlayerXPLevel() + "  menu " + GameController.curMenuType
 			+ "  " + GameData.gameState + (p.IsDead() ? "  DEAD" : ""));
+		if (GameController.curMenuType == MenuType.CHARACTERS) {
+			sb.AppendLine("character " + MenuCharacter.selectedInMenu);
+		}
 		sb.AppendLine("player " + pos.x.ToString("0.0", CultureInfo.InvariantCulture) + "," + pz);
 		Enemy[] enemies = Object.FindObjectsOfType<Enemy>();
 		foreach (Enemy e in enemies) {

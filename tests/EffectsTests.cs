@@ -340,7 +340,9 @@ public class EffectsTests {
 			GameObject g = Child(root, "Gib");
 			rb = g.AddComponent<Rigidbody>();
 			col = g.AddComponent<BoxCollider>();
-			g.AddComponent<AudioSource>().clip = new AudioClip();
+			AudioSource s = g.AddComponent<AudioSource>();
+			s.clip = new AudioClip();
+			s.playOnAwake = false;
 			gibs = g.AddComponent<Gibs>();
 			gibs.startAsleep = true;
 		});

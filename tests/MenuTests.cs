@@ -30,7 +30,8 @@ public class MenuTests {
 	}
 
 	static void Pick(ScrollBox3D box, int item, int items) {
-		box.Scrolled(new Vector2(item / (items - 1f), 0f));
+		ScrollRect sr = box.scrollPanel.GetComponentInParent<ScrollRect>();
+		sr.OnScroll(new PointerEventData(EventSystem.current) { scrollDelta = new Vector2((sr.normalizedPosition.x - item / (items - 1f)) * sr.content.sizeDelta.x, 0f) });
 		Host.Step();
 	}
 

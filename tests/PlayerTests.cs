@@ -121,8 +121,10 @@ public class PlayerTests {
 		Assert.Equal(3, GameData.playerHealth);
 		Assert.True(hearts.heart3.activeSelf);
 		Assert.False(hearts.heart4.activeSelf);
+		Assert.Null(DeathCamera.Instance.GetComponent<Camera>().targetTexture);
 		Assert.True(p.Damage(3));
 		Assert.Null(p.GetComponentInChildren<Hero>().parts[0].transform.parent);
+		Assert.NotNull(DeathCamera.Instance.GetComponent<Camera>().targetTexture);
 		DiesAndMenuOpens();
 		NoExceptions();
 	}

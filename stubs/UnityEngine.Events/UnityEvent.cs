@@ -3,6 +3,7 @@ using System.Collections.Generic;
 
 namespace UnityEngine.Events {
 	public delegate void UnityAction();
+	public delegate void UnityAction<T0>(T0 arg0);
 
 	[System.Serializable]
 	public class UnityEvent {
@@ -10,6 +11,15 @@ namespace UnityEngine.Events {
 		public void AddListener(UnityAction call) => calls.Add(call);
 		public void Invoke() {
 			foreach (var call in calls.ToArray()) call();
+		}
+	}
+
+	[System.Serializable]
+	public class UnityEvent<T0> {
+		List<UnityAction<T0>> calls = new List<UnityAction<T0>>();
+		public void AddListener(UnityAction<T0> call) => calls.Add(call);
+		public void Invoke(T0 arg0) {
+			foreach (var call in calls.ToArray()) call(arg0);
 		}
 	}
 }

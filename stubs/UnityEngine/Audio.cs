@@ -21,11 +21,13 @@ namespace UnityEngine {
 	public class AudioSource : Behaviour {
 		public AudioClip clip;
 		public float volume = 1f, pitch = 1f;
-		public bool loop, mute, ignoreListenerVolume;
+		public bool loop, mute, ignoreListenerVolume, playOnAwake = true;
 		[NonSerialized] public float time;
 		[NonSerialized] bool playing, paused;
 
 		public bool isPlaying => playing;
+
+		void OnEnable() { if (playOnAwake) Play(); }
 
 		public void Play() {
 			if (!Ready(clip)) return;

@@ -215,6 +215,7 @@ public class MainPlayer : MonoBehaviour {
 		}
 		PlayClip(hero.DeathAudio());
 		GameCamera.DoDeathEffect();
+		RecordingManager.Instance.TakeScreenshot(DeathCamera.Instance);
 		GameData.Save();
 		StartCoroutine(WaitThenOpenDeathMenu());
 	}
