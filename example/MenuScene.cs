@@ -50,6 +50,7 @@ public static class MenuScene {
 		d.shareImageAnim = Anim(Btn("ShareImageButton", t, () => RecordingManager.Instance.TakeScreenshot(DeathCamera.Instance)), "shareImageAnim", "shareImageAnimOut");
 		On(d.shareImageAnim.gameObject, () => RecordingManager.Instance.ShareScreenshot());
 		d.shareOffersAnim = Anim(Go("ShareOffers", t), "offersResetAnim", "offersUpAnim", "offersDownAnim");
+		Btn("PlayButton", t, () => gc.OpenPlayMenu(true));
 		Btn("CharactersButton", t, gc.OpenCharacterMenu);
 		Btn("UpgradesButton", t, gc.OpenWeaponsMenu);
 		Btn("SettingsButton", t, gc.OpenSettingsMenu);
