@@ -9,7 +9,6 @@ namespace InControl {
 		internal void Commit() { last = IsPressed; value = next; }
 		public bool IsPressed => value != 0f;
 		public bool WasPressed => IsPressed && !last;
-		public bool WasReleased => !IsPressed && last;
 		public static implicit operator float(InputControl control) => control.value;
 	}
 
@@ -20,7 +19,6 @@ namespace InControl {
 		internal void Commit() { last = IsPressed; x.Commit(); y.Commit(); }
 		public Vector2 Vector => new Vector2(x, y);
 		public bool IsPressed => x.IsPressed || y.IsPressed;
-		public bool WasPressed => IsPressed && !last;
 		public bool WasReleased => !IsPressed && last;
 	}
 

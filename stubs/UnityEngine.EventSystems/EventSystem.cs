@@ -2,8 +2,7 @@
 using System.Linq;
 
 namespace UnityEngine.EventSystems {
-	public interface IEventSystemHandler { }
-	public interface ISubmitHandler : IEventSystemHandler { void OnSubmit(BaseEventData eventData); }
+	public interface ISubmitHandler { void OnSubmit(BaseEventData eventData); }
 
 	public class EventSystem : MonoBehaviour {
 		public static EventSystem current { get; set; }
@@ -25,7 +24,7 @@ namespace UnityEngine.EventSystems {
 
 		public static EventFunction<ISubmitHandler> submitHandler { get; } = (h, d) => h.OnSubmit(d);
 
-		public static bool Execute<T>(GameObject target, BaseEventData eventData, EventFunction<T> functor) where T : IEventSystemHandler {
+		public static bool Execute<T>(GameObject target, BaseEventData eventData, EventFunction<T> functor) {
 			if (target == null || !target.activeInHierarchy) return false;
 			var handlers = target.GetComponents<Component>().Where(c => c is T && (!(c is Behaviour b) || b.isActiveAndEnabled)).ToArray();
 			foreach (var h in handlers) {

@@ -10,9 +10,8 @@ namespace UnityEngine.Purchasing {
 	public enum PurchaseFailureReason { PaymentDeclined }
 
 	public interface IPurchasingModule { }
-	public interface IStoreExtension { }
-	public interface IAppleExtensions : IStoreExtension { void RestoreTransactions(Action<bool> callback); }
-	public interface IExtensionProvider { T GetExtension<T>() where T : IStoreExtension; }
+	public interface IAppleExtensions { void RestoreTransactions(Action<bool> callback); }
+	public interface IExtensionProvider { T GetExtension<T>(); }
 	public interface IStoreController {
 		ProductCollection products { get; }
 		void InitiatePurchase(Product product);
@@ -93,7 +92,7 @@ namespace UnityEngine.Purchasing {
 			listener.ProcessPurchase(new PurchaseEventArgs(product));
 		}
 
-		public T GetExtension<T>() where T : IStoreExtension => (T)(object)this;
+		public T GetExtension<T>() => (T)(object)this;
 
 		public void RestoreTransactions(Action<bool> callback) {
 			if (!Host.ApprovePurchases || Listener() == null) { callback(false); return; }

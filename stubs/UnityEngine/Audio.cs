@@ -11,19 +11,17 @@ namespace UnityEngine {
 	}
 
 	public class PlayedSound {
-		public AudioSource source;
 		public AudioClip clip;
 		public Vector3 position;
-		public float volume, heard, time;
-		public bool oneShot;
+		public float heard;
 	}
 
 	public class AudioSource : Behaviour {
 		public AudioClip clip;
 		public float volume = 1f, pitch = 1f;
-		public bool loop, mute, ignoreListenerVolume, playOnAwake = true;
+		public bool loop, ignoreListenerVolume, playOnAwake = true;
 		[NonSerialized] public float time;
-		[NonSerialized] bool playing, paused;
+		[NonSerialized] bool playing;
 
 		public bool isPlaying => playing;
 
@@ -31,18 +29,17 @@ namespace UnityEngine {
 
 		public void Play() {
 			if (!Ready(clip)) return;
-			playing = true; paused = false; time = 0f;
-			Record(this, clip, transform.position, volume, false);
+			playing = true; time = 0f;
+			Record(this, clip, transform.position, volume);
 		}
 		public void PlayOneShot(AudioClip clip, float volumeScale = 1f) {
-			if (Ready(clip)) Record(this, clip, transform.position, volume * volumeScale, true);
+			if (Ready(clip)) Record(this, clip, transform.position, volume * volumeScale);
 		}
-		public void Stop() { playing = paused = false; time = 0f; }
-		public void Pause() { if (playing) { playing = false; paused = true; } }
-		public void UnPause() { if (paused) { playing = true; paused = false; } }
+		public void Stop() { playing = false; time = 0f; }
+		public void Pause() { playing = false; }
 
 		public static void PlayClipAtPoint(AudioClip clip, Vector3 position, float volume = 1f) {
-			if (clip != null) Record(null, clip, position, volume, true);
+			if (clip != null) Record(null, clip, position, volume);
 		}
 
 		bool Ready(AudioClip c) {
@@ -52,9 +49,9 @@ namespace UnityEngine {
 			return false;
 		}
 
-		static void Record(AudioSource s, AudioClip c, Vector3 pos, float vol, bool oneShot) {
-			float heard = s != null && s.mute ? 0f : s != null && s.ignoreListenerVolume ? vol : vol * AudioListener.volume;
-			Host.Sounds.Add(new PlayedSound { source = s, clip = c, position = pos, volume = vol, heard = heard, time = Time.time, oneShot = oneShot });
+		static void Record(AudioSource s, AudioClip c, Vector3 pos, float vol) {
+			float heard = s != null && s.ignoreListenerVolume ? vol : vol * AudioListener.volume;
+			Host.Sounds.Add(new PlayedSound { clip = c, position = pos, heard = heard });
 		}
 
 		internal void Step(float dt) {

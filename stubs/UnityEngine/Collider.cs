@@ -22,8 +22,7 @@ namespace UnityEngine {
 		[NonSerialized] bool sleeping;
 		const float FixedStep = 0.02f;
 
-		public Vector3 velocity { get => v; set { v = value; sleeping = false; } }
-		public bool IsSleeping() => sleeping;
+		public Vector3 velocity => v;
 		public void Sleep() { sleeping = true; v = angularVelocity = Vector3.zero; }
 		public void WakeUp() { sleeping = false; }
 
@@ -31,15 +30,12 @@ namespace UnityEngine {
 			if (isKinematic) return;
 			sleeping = false;
 			if (mode == ForceMode.Force) force += f;
-			else if (mode == ForceMode.Acceleration) force += f * mass;
-			else if (mode == ForceMode.Impulse) v += f / mass;
 			else v += f;
 		}
-		public void AddTorque(Vector3 t, ForceMode mode = ForceMode.Force) {
+		public void AddTorque(Vector3 t) {
 			if (isKinematic) return;
 			sleeping = false;
-			if (mode == ForceMode.Force || mode == ForceMode.Acceleration) torque += mode == ForceMode.Force ? t : t * mass;
-			else angularVelocity += mode == ForceMode.Impulse ? t / mass : t;
+			torque += t;
 		}
 
 		internal void Integrate(float dt) {

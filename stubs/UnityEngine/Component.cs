@@ -12,18 +12,11 @@ namespace UnityEngine {
 		public override string name { get => go != null ? go.name : base.name; set { if (go != null) go.name = value; else base.name = value; } }
 
 		public T GetComponent<T>() => go.GetComponent<T>();
-		public Component GetComponent(Type type) => go.GetComponent(type);
-		public T[] GetComponents<T>() => go.GetComponents<T>();
 		public T GetComponentInChildren<T>(bool includeInactive = false) => go.GetComponentInChildren<T>(includeInactive);
 		public T[] GetComponentsInChildren<T>(bool includeInactive = false) => go.GetComponentsInChildren<T>(includeInactive);
 		public T GetComponentInParent<T>() => go.GetComponentInParent<T>();
 		public void SendMessage(string methodName) => go.SendMessage(methodName);
-		public void SendMessage(string methodName, object value) => go.SendMessage(methodName, value);
-		public void SendMessage(string methodName, SendMessageOptions options) => go.SendMessage(methodName, options);
-		public void SendMessage(string methodName, object value, SendMessageOptions options) => go.SendMessage(methodName, value, options);
 		public void BroadcastMessage(string methodName) => go.BroadcastMessage(methodName);
-		public void BroadcastMessage(string methodName, object value) => go.BroadcastMessage(methodName, value);
-		public void BroadcastMessage(string methodName, SendMessageOptions options) => go.BroadcastMessage(methodName, options);
 	}
 
 	public class Behaviour : Component {

@@ -1,12 +1,10 @@
-// Stand-in for Unity's coroutine types (not the real Unity engine): Coroutine, YieldInstruction, WaitForSeconds, CustomYieldInstruction.
+// Stand-in for Unity's coroutine types (not the real Unity engine): Coroutine, WaitForSeconds, CustomYieldInstruction.
 using System;
 using System.Collections;
 using System.Collections.Generic;
 
 namespace UnityEngine {
-	public class YieldInstruction { }
-
-	public sealed class WaitForSeconds : YieldInstruction {
+	public sealed class WaitForSeconds {
 		internal float seconds;
 		public WaitForSeconds(float seconds) { this.seconds = seconds; }
 	}
@@ -18,9 +16,8 @@ namespace UnityEngine {
 		public virtual void Reset() { }
 	}
 
-	public sealed class Coroutine : YieldInstruction {
+	public sealed class Coroutine {
 		internal MonoBehaviour owner;
-		internal IEnumerator root;
 		internal bool done;
 		internal int frame;
 		readonly Stack<IEnumerator> stack = new Stack<IEnumerator>();
@@ -28,7 +25,7 @@ namespace UnityEngine {
 		float until;
 
 		internal Coroutine(MonoBehaviour owner, IEnumerator routine) {
-			this.owner = owner; root = routine; frame = Time.frameCount;
+			this.owner = owner; frame = Time.frameCount;
 			stack.Push(routine);
 		}
 

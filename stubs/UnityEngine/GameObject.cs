@@ -12,7 +12,6 @@ namespace UnityEngine {
 		[NonSerialized] Transform tr;
 		public int layer;
 
-		public GameObject() : this("New Game Object") { }
 		public GameObject(string name) : this(name, typeof(Transform)) { }
 		public GameObject(string name, params Type[] components) : this(name, components.FirstOrDefault(t => typeof(Transform).IsAssignableFrom(t)) ?? typeof(Transform)) {
 			foreach (var t in components) if (!typeof(Transform).IsAssignableFrom(t)) AddComponent(t);
@@ -30,7 +29,6 @@ namespace UnityEngine {
 		}
 
 		public Transform transform => tr;
-		public GameObject gameObject => this;
 		public bool activeSelf => active;
 		public bool activeInHierarchy => active && (tr.parentT == null || tr.parentT.gameObject.activeInHierarchy);
 		internal bool IsAsset => tr.root.gameObject.asset;
@@ -88,15 +86,12 @@ namespace UnityEngine {
 		}
 
 		public void SendMessage(string methodName) => SendMessage(methodName, null, SendMessageOptions.RequireReceiver);
-		public void SendMessage(string methodName, object value) => SendMessage(methodName, value, SendMessageOptions.RequireReceiver);
 		public void SendMessage(string methodName, SendMessageOptions options) => SendMessage(methodName, null, options);
 		public void SendMessage(string methodName, object value, SendMessageOptions options) {
 			if (!Receive(methodName, value) && options == SendMessageOptions.RequireReceiver)
 				Debug.LogError("SendMessage " + methodName + " has no receiver!");
 		}
 		public void BroadcastMessage(string methodName) => BroadcastMessage(methodName, null, SendMessageOptions.RequireReceiver);
-		public void BroadcastMessage(string methodName, object value) => BroadcastMessage(methodName, value, SendMessageOptions.RequireReceiver);
-		public void BroadcastMessage(string methodName, SendMessageOptions options) => BroadcastMessage(methodName, null, options);
 		public void BroadcastMessage(string methodName, object value, SendMessageOptions options) {
 			bool any = false;
 			foreach (var g in GetComponentsInChildren<Transform>()) any |= g.gameObject.Receive(methodName, value);

@@ -16,7 +16,6 @@ namespace UnityEngine {
 		public static float Min(params float[] values) { if (values.Length == 0) return 0f; float m = values[0]; foreach (var v in values) if (v < m) m = v; return m; }
 		public static int Min(int a, int b) => a < b ? a : b;
 		public static float Max(float a, float b) => a > b ? a : b;
-		public static float Max(params float[] values) { if (values.Length == 0) return 0f; float m = values[0]; foreach (var v in values) if (v > m) m = v; return m; }
 		public static int Max(int a, int b) => a > b ? a : b;
 		public static float Clamp(float v, float min, float max) => v < min ? min : v > max ? max : v;
 		public static float Clamp01(float v) => Clamp(v, 0f, 1f);

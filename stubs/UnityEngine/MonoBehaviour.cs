@@ -9,12 +9,5 @@ namespace UnityEngine {
 			c.Run();
 			return c;
 		}
-		public void StopCoroutine(Coroutine routine) { if (routine != null) routine.done = true; }
-		public void StopCoroutine(IEnumerator routine) {
-			foreach (var c in Host.routines) if (c.owner == this && c.root == routine) c.done = true;
-		}
-		public void StopAllCoroutines() {
-			foreach (var c in Host.routines) if (c.owner == this) c.done = true;
-		}
 	}
 }

@@ -23,14 +23,10 @@ namespace UnityEngine {
 		public override bool Equals(object o) => o == null ? destroyed : o is Object x && this == x;
 		public override int GetHashCode() => RuntimeHelpers.GetHashCode(this);
 
-		public static Object Instantiate(Object original) => Clone(original, null, false, default, default);
-		public static Object Instantiate(Object original, Transform parent) => Clone(original, parent, false, default, default);
-		public static Object Instantiate(Object original, Vector3 position, Quaternion rotation) => Clone(original, null, true, position, rotation);
-		public static Object Instantiate(Object original, Vector3 position, Quaternion rotation, Transform parent) => Clone(original, parent, true, position, rotation);
+		public static Object Instantiate(Object original) => Clone(original, false, default, default);
+		public static Object Instantiate(Object original, Vector3 position, Quaternion rotation) => Clone(original, true, position, rotation);
 		public static T Instantiate<T>(T original) where T : Object => (T)Instantiate((Object)original);
-		public static T Instantiate<T>(T original, Transform parent) where T : Object => (T)Instantiate((Object)original, parent);
 		public static T Instantiate<T>(T original, Vector3 position, Quaternion rotation) where T : Object => (T)Instantiate((Object)original, position, rotation);
-		public static T Instantiate<T>(T original, Vector3 position, Quaternion rotation, Transform parent) where T : Object => (T)Instantiate((Object)original, position, rotation, parent);
 
 		public static void Destroy(Object obj, float t = 0f) {
 			if (obj != null) Host.doomed.Add((obj, Time.time + t));
@@ -46,7 +42,7 @@ namespace UnityEngine {
 			return Host.comps.Where(c => !c.destroyed && c is T && c.gameObject.activeInHierarchy && !c.gameObject.IsAsset).Cast<T>().ToArray();
 		}
 
-		static Object Clone(Object orig, Transform parent, bool place, Vector3 pos, Quaternion rot) {
+		static Object Clone(Object orig, bool place, Vector3 pos, Quaternion rot) {
 			if (orig == null) throw new ArgumentException("The Object you want to instantiate is null.");
 			var map = new Dictionary<Object, Object>(ReferenceEqualityComparer.Instance);
 			var pairs = new List<(Object, Object)>();
@@ -62,7 +58,6 @@ namespace UnityEngine {
 			foreach (var (s, d) in pairs) { CopyFields(s, d, map, 0); Defaults(d, 0); }
 			root.name = src.name + "(Clone)";
 			var rt = root.transform;
-			if (parent != null) rt.SetParent(parent, false);
 			if (place) { rt.position = pos; rt.rotation = rot; }
 			Host.SyncTree(root);
 			return map[orig];

@@ -5,7 +5,6 @@ namespace UnityEngine {
 	public class ParticleSystem : Component {
 		public float emissionRate = 10f;
 		[NonSerialized] public int emitted;
-		[NonSerialized] public float time;
 		[NonSerialized] bool playing;
 
 		public bool isPlaying => playing;
@@ -15,7 +14,7 @@ namespace UnityEngine {
 		public void Emit(int count) { emitted += count; }
 		public void Emit(Vector3 position, Vector3 velocity, float size, float lifetime, Color32 color) { emitted++; }
 		public void Simulate(float t, bool withChildren = true, bool restart = true) {
-			foreach (var p in Systems(withChildren)) { p.time = restart ? t : p.time + t; p.playing = false; }
+			foreach (var p in Systems(withChildren)) p.playing = false;
 		}
 
 		ParticleSystem[] Systems(bool withChildren) => withChildren ? GetComponentsInChildren<ParticleSystem>(true) : new[] { this };

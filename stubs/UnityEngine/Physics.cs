@@ -1,8 +1,8 @@
-// Stands in for Unity's Physics queries, RaycastHit, LayerMask, ForceMode and Collision (plain boxes); not the real engine.
+// Stands in for Unity's Physics queries, RaycastHit, LayerMask and ForceMode (plain boxes; collision messages carry no Collision); not the real engine.
 using System.Collections.Generic;
 
 namespace UnityEngine {
-	public enum ForceMode { Force = 0, Impulse = 1, VelocityChange = 2, Acceleration = 5 }
+	public enum ForceMode { Force = 0, VelocityChange = 2 }
 
 	public struct LayerMask {
 		public int value;
@@ -11,23 +11,13 @@ namespace UnityEngine {
 	}
 
 	public struct RaycastHit {
-		public Vector3 point, normal;
+		public Vector3 point;
 		public float distance;
 		public Collider collider;
-		public Transform transform => collider == null ? null : collider.transform;
-		public Rigidbody rigidbody => collider == null ? null : collider.attachedRigidbody;
-	}
-
-	public class Collision {
-		public Collider collider;
-		public Vector3 relativeVelocity;
-		public GameObject gameObject => collider.gameObject;
-		public Transform transform => collider.transform;
-		public Rigidbody rigidbody => collider.attachedRigidbody;
 	}
 
 	public static class Physics {
-		public const int IgnoreRaycastLayer = 4, DefaultRaycastLayers = ~4, AllLayers = -1;
+		public const int DefaultRaycastLayers = ~4;
 		public static Vector3 gravity = new Vector3(0f, -9.81f, 0f);
 		static Dictionary<long, (Collider a, Collider b, bool trigger)> contacts = new Dictionary<long, (Collider, Collider, bool)>();
 
@@ -40,9 +30,6 @@ namespace UnityEngine {
 		public static RaycastHit[] RaycastAll(Vector3 origin, Vector3 direction, float maxDistance = float.PositiveInfinity, int layerMask = DefaultRaycastLayers) {
 			return Cast(origin, direction, maxDistance, 0f, layerMask).ToArray();
 		}
-		public static bool Linecast(Vector3 start, Vector3 end, int layerMask = DefaultRaycastLayers) {
-			return Linecast(start, end, out _, layerMask);
-		}
 		public static bool Linecast(Vector3 start, Vector3 end, out RaycastHit hitInfo, int layerMask = DefaultRaycastLayers) {
 			Vector3 d = end - start;
 			return Raycast(start, d, out hitInfo, d.magnitude, layerMask);
@@ -50,7 +37,7 @@ namespace UnityEngine {
 		public static RaycastHit[] SphereCastAll(Vector3 origin, float radius, Vector3 direction, float maxDistance = float.PositiveInfinity, int layerMask = DefaultRaycastLayers) {
 			return Cast(origin, direction, maxDistance, radius, layerMask).ToArray();
 		}
-		public static Collider[] OverlapSphere(Vector3 position, float radius, int layerMask = AllLayers) {
+		public static Collider[] OverlapSphere(Vector3 position, float radius, int layerMask) {
 			var found = new List<Collider>();
 			foreach (var c in Live(layerMask)) {
 				var b = new Box(c);
@@ -99,11 +86,11 @@ namespace UnityEngine {
 				}
 				if (miss || tmax < 0f || tmin > maxDistance) continue;
 				if (tmin < 0f) {
-					if (radius > 0f) hits.Add(new RaycastHit { collider = c, normal = -d });
+					if (radius > 0f) hits.Add(new RaycastHit { collider = c });
 					continue;
 				}
 				Vector3 n = b.ax[face] * sign;
-				hits.Add(new RaycastHit { collider = c, distance = tmin, normal = n, point = origin + d * tmin - n * radius });
+				hits.Add(new RaycastHit { collider = c, distance = tmin, point = origin + d * tmin - n * radius });
 			}
 			return hits;
 		}
@@ -174,11 +161,7 @@ namespace UnityEngine {
 
 		static void Send(Collider to, Collider other, string message, bool trigger) {
 			if (to == null) return;
-			object arg = other;
-			if (!trigger) {
-				Rigidbody ra = to.attachedRigidbody, rb = other == null ? null : other.attachedRigidbody;
-				arg = new Collision { collider = other, relativeVelocity = (rb == null ? Vector3.zero : rb.velocity) - (ra == null ? Vector3.zero : ra.velocity) };
-			}
+			object arg = trigger ? other : null;
 			GameObject go = to.gameObject, rbo = to.attachedRigidbody == null ? null : to.attachedRigidbody.gameObject;
 			go.SendMessage(message, arg, SendMessageOptions.DontRequireReceiver);
 			if (rbo != null && rbo != go && to != null) rbo.SendMessage(message, arg, SendMessageOptions.DontRequireReceiver);

@@ -20,26 +20,6 @@ namespace UnityEngine {
 			return new Quaternion(n.x * s, n.y * s, n.z * s, (float)Math.Cos(h));
 		}
 		public static Quaternion Euler(float x, float y, float z) => AngleAxis(y, Vector3.up) * AngleAxis(x, Vector3.right) * AngleAxis(z, Vector3.forward);
-		public static Quaternion Euler(Vector3 e) => Euler(e.x, e.y, e.z);
-
-		public Vector3 eulerAngles {
-			get {
-				float m12 = 2f * (y * z - w * x);
-				float ex, ey, ez;
-				if (Math.Abs(m12) < 0.99999f) {
-					ex = (float)Math.Asin(-m12);
-					ey = (float)Math.Atan2(2f * (x * z + w * y), 1f - 2f * (x * x + y * y));
-					ez = (float)Math.Atan2(2f * (x * y + w * z), 1f - 2f * (x * x + z * z));
-				} else {
-					ex = m12 < 0f ? Mathf.PI / 2f : -Mathf.PI / 2f;
-					ey = (float)Math.Atan2(-2f * (x * z - w * y), 1f - 2f * (y * y + z * z));
-					ez = 0f;
-				}
-				return new Vector3(Wrap(ex * Mathf.Rad2Deg), Wrap(ey * Mathf.Rad2Deg), Wrap(ez * Mathf.Rad2Deg));
-			}
-			set => this = Euler(value);
-		}
-		static float Wrap(float a) { a %= 360f; return a < 0f ? a + 360f : a + 0f; }
 
 		public static Quaternion LookRotation(Vector3 forward) => LookRotation(forward, Vector3.up);
 		public static Quaternion LookRotation(Vector3 forward, Vector3 upwards) {
@@ -108,8 +88,6 @@ namespace UnityEngine {
 			var t = 2f * Vector3.Cross(u, v);
 			return v + q.w * t + Vector3.Cross(u, t);
 		}
-		public static bool operator ==(Quaternion a, Quaternion b) => Dot(a, b) > 0.999999f;
-		public static bool operator !=(Quaternion a, Quaternion b) => !(a == b);
 
 		public bool Equals(Quaternion o) => x == o.x && y == o.y && z == o.z && w == o.w;
 		public override bool Equals(object o) => o is Quaternion q && Equals(q);

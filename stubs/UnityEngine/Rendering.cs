@@ -2,7 +2,7 @@
 using System;
 
 namespace UnityEngine {
-	public enum LightShadows { None = 0, Hard = 1, Soft = 2 }
+	public enum LightShadows { None = 0, Soft = 2 }
 
 	public class Camera : Behaviour {
 		public bool orthographic;
@@ -42,7 +42,6 @@ namespace UnityEngine {
 				if (!ownMaterial) { sharedMaterial = sharedMaterial != null ? new Material(sharedMaterial) : new Material(); ownMaterial = true; }
 				return sharedMaterial;
 			}
-			set { sharedMaterial = value; ownMaterial = true; }
 		}
 	}
 

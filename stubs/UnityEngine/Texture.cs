@@ -1,6 +1,6 @@
 // Stands in for Unity's Texture, Texture2D, RenderTexture, TextureFormat and Sprite (sizes only, blank pixels); not the real engine.
 namespace UnityEngine {
-	public enum TextureFormat { Alpha8 = 1, RGB24 = 3, RGBA32 = 4, ARGB32 = 5 }
+	public enum TextureFormat { RGBA32 = 4, ARGB32 = 5 }
 
 	public class Texture : Object {
 		public virtual int width { get; set; }
@@ -8,16 +8,14 @@ namespace UnityEngine {
 	}
 
 	public class Texture2D : Texture {
-		public TextureFormat format;
-		public bool mipChain;
 		public Texture2D(int width, int height, TextureFormat textureFormat = TextureFormat.RGBA32, bool mipChain = true) {
-			this.width = width; this.height = height; format = textureFormat; this.mipChain = mipChain;
+			this.width = width; this.height = height;
 		}
 		public void ReadPixels(Rect source, int destX, int destY) {
 			if (destX < 0 || destY < 0 || destX + source.width > width || destY + source.height > height)
 				Debug.LogError("Trying to read pixels out of bounds");
 		}
-		public void Apply(bool updateMipmaps = true, bool makeNoLongerReadable = false) { }
+		public void Apply() { }
 		public bool LoadImage(byte[] data) {
 			byte[] sig = { 137, 80, 78, 71, 13, 10, 26, 10 };
 			bool png = data != null && data.Length >= 24;

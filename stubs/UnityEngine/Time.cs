@@ -22,7 +22,7 @@ namespace UnityEngine {
 		}
 	}
 
-	public enum RuntimePlatform { OSXEditor, OSXPlayer, WindowsPlayer, WindowsEditor, IPhonePlayer, Android, LinuxPlayer }
+	public enum RuntimePlatform { OSXPlayer, IPhonePlayer, Android }
 
 	public static class Application {
 		public static RuntimePlatform platform => Host.Platform;
@@ -41,20 +41,14 @@ namespace UnityEngine {
 		static readonly Dictionary<string, object> values = new Dictionary<string, object>();
 
 		public static int GetInt(string key, int defaultValue = 0) => values.TryGetValue(key, out var v) && v is int i ? i : defaultValue;
-		public static float GetFloat(string key, float defaultValue = 0f) => values.TryGetValue(key, out var v) && v is float f ? f : defaultValue;
 		public static string GetString(string key, string defaultValue = "") => values.TryGetValue(key, out var v) && v is string s ? s : defaultValue;
-		public static bool HasKey(string key) => values.ContainsKey(key);
 		public static void SetInt(string key, int value) => Set(key, value);
-		public static void SetFloat(string key, float value) => Set(key, value);
 		public static void SetString(string key, string value) => Set(key, value ?? "");
-		public static void DeleteKey(string key) { values.Remove(key); Save(); }
-		public static void DeleteAll() { values.Clear(); Save(); }
 		static void Set(string key, object value) { values[key] = value; Save(); }
 
 		public static void Save() {
 			if (Host.PrefsFile == null) return;
-			File.WriteAllLines(Host.PrefsFile, values.Select(kv => (kv.Value is int ? "i" : kv.Value is float ? "f" : "s") + ":" + kv.Key + "="
-				+ (kv.Value is float f ? f.ToString("R", CultureInfo.InvariantCulture) : Escape(kv.Value.ToString()))));
+			File.WriteAllLines(Host.PrefsFile, values.Select(kv => (kv.Value is int ? "i" : "s") + ":" + kv.Key + "=" + Escape(kv.Value.ToString())));
 		}
 		internal static void Clear() => values.Clear();
 		internal static void Load() {
@@ -65,7 +59,6 @@ namespace UnityEngine {
 				if (line.Length < 3 || line[1] != ':' || eq < 0) continue;
 				string key = line.Substring(2, eq - 2), v = line.Substring(eq + 1);
 				if (line[0] == 'i' && int.TryParse(v, NumberStyles.Integer, CultureInfo.InvariantCulture, out var i)) values[key] = i;
-				else if (line[0] == 'f' && float.TryParse(v, NumberStyles.Float, CultureInfo.InvariantCulture, out var f)) values[key] = f;
 				else if (line[0] == 's') values[key] = Unescape(v);
 			}
 		}

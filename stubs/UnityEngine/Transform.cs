@@ -1,10 +1,9 @@
 // Stand-in for UnityEngine.Transform and RectTransform (not the real Unity engine): hierarchy and local/world placement.
 using System;
-using System.Collections;
 using System.Collections.Generic;
 
 namespace UnityEngine {
-	public class Transform : Component, IEnumerable {
+	public class Transform : Component {
 		[NonSerialized] internal Transform parentT;
 		[NonSerialized] internal List<Transform> children = new List<Transform>();
 		[NonSerialized] internal Vector3 lp;
@@ -15,7 +14,6 @@ namespace UnityEngine {
 		public Transform root { get { var t = this; while (t.parentT != null) t = t.parentT; return t; } }
 		public int childCount => children.Count;
 		public Transform GetChild(int index) => children[index];
-		public IEnumerator GetEnumerator() => children.ToArray().GetEnumerator();
 
 		public void SetParent(Transform p, bool worldPositionStays = true) {
 			if (p == parentT) return;

@@ -5,7 +5,6 @@ namespace UnityEngine {
 	public struct Vector3 : IEquatable<Vector3> {
 		public float x, y, z;
 		public Vector3(float x, float y, float z) { this.x = x; this.y = y; this.z = z; }
-		public Vector3(float x, float y) { this.x = x; this.y = y; z = 0f; }
 
 		public static Vector3 zero => new Vector3(0f, 0f, 0f);
 		public static Vector3 one => new Vector3(1f, 1f, 1f);
@@ -77,12 +76,7 @@ namespace UnityEngine {
 
 		public static Vector2 operator +(Vector2 a, Vector2 b) => new Vector2(a.x + b.x, a.y + b.y);
 		public static Vector2 operator -(Vector2 a, Vector2 b) => new Vector2(a.x - b.x, a.y - b.y);
-		public static Vector2 operator -(Vector2 a) => new Vector2(-a.x, -a.y);
 		public static Vector2 operator *(Vector2 a, float d) => new Vector2(a.x * d, a.y * d);
-		public static Vector2 operator *(float d, Vector2 a) => a * d;
-		public static Vector2 operator /(Vector2 a, float d) => new Vector2(a.x / d, a.y / d);
-		public static bool operator ==(Vector2 a, Vector2 b) => (a - b).sqrMagnitude < 9.99999944e-11f;
-		public static bool operator !=(Vector2 a, Vector2 b) => !(a == b);
 
 		public bool Equals(Vector2 o) => x == o.x && y == o.y;
 		public override bool Equals(object o) => o is Vector2 v && Equals(v);

@@ -8,14 +8,12 @@ using System.Web;
 namespace UnityEngine {
 	public class WWW : CustomYieldInstruction {
 		static readonly HttpClient http = new HttpClient();
-		public readonly string url;
 		volatile bool done;
 		byte[] data = new byte[0];
 		string err;
 		Texture2D tex;
 
 		public WWW(string url) {
-			this.url = url;
 			Task.Run(async () => {
 				try {
 					using var r = await http.GetAsync(url);
@@ -27,7 +25,6 @@ namespace UnityEngine {
 		}
 
 		public override bool keepWaiting => !done;
-		public bool isDone => done;
 		public string error => done ? err : null;
 		public byte[] bytes => done ? data : new byte[0];
 		public string text => Encoding.UTF8.GetString(bytes);
