@@ -13,7 +13,6 @@ public class Projectile : MonoBehaviour {
 	float forceMultiplier;
 	ImpactStrength impactStrength;
 	float travelled;
-	bool flying;
 	List<Obstacle> hitObstacles = new List<Obstacle>();
 
 	public void Init(Vector3 origin, Vector3 direction, int damage, float forceMultiplier, ImpactStrength impactStrength) {
@@ -23,11 +22,10 @@ public class Projectile : MonoBehaviour {
 		this.damage = damage;
 		this.forceMultiplier = forceMultiplier;
 		this.impactStrength = impactStrength;
-		flying = true;
 	}
 
 	void Update () {
-		if (!flying || GameData.gameState == GameState.PAUSED) {
+		if (GameData.gameState == GameState.PAUSED) {
 			return;
 		}
 		float step = Mathf.Min(speed * Time.deltaTime, range - travelled);
@@ -58,7 +56,6 @@ public class Projectile : MonoBehaviour {
 	}
 
 	void Stop(Vector3 point) {
-		flying = false;
 		transform.position = point;
 		Destroy(gameObject);
 	}

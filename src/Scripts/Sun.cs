@@ -14,9 +14,6 @@ public class Sun : MonoBehaviour {
 	float targetRainAmount;
 
 	public static void SetTargetState(SunStateType state) {
-		if (instance == null) {
-			return;
-		}
 		instance.targetRainAmount = state == SunStateType.Rainy ? 1f : 0f;
 	}
 

@@ -124,7 +124,7 @@ public class Enemy : MonoBehaviour {
 		int x = Mathf.RoundToInt(target.x);
 		Slice s = dir.z == 0f ? slice : MapGenerator.Instance.SliceAt(target.z);
 		Vector3 p = player.GroundTarget();
-		if (x < 0 || x > 9 || s == null || !s.Walkable(x) || (Mathf.RoundToInt(p.x) == x && Mathf.RoundToInt(p.z) == s.Index())) {
+		if (s == null || !s.Walkable(x) || (Mathf.RoundToInt(p.x) == x && Mathf.RoundToInt(p.z) == s.Index())) {
 			return false;
 		}
 		Floater f = null;

@@ -9,30 +9,26 @@ public class EnemyProjectile : MonoBehaviour {
 
 	Vector3 direction;
 	float travelled;
-	bool flying;
 
 	public void Init(Vector3 position, Vector3 direction) {
 		transform.position = position;
 		this.direction = direction.normalized;
 		transform.forward = this.direction;
-		flying = true;
 	}
 
 	void Update () {
-		if (!flying || GameData.gameState == GameState.PAUSED) {
+		if (GameData.gameState == GameState.PAUSED) {
 			return;
 		}
 		float step = Mathf.Min(speed * Time.deltaTime, range - travelled);
-		if (Physics.Raycast(transform.position, direction, step, playerLayerMask) && MainPlayer.Instance != null) {
+		if (Physics.Raycast(transform.position, direction, step, playerLayerMask)) {
 			MainPlayer.Instance.Damage(1);
-			flying = false;
 			Destroy(gameObject);
 			return;
 		}
 		transform.position += direction * step;
 		travelled += step;
 		if (travelled >= range) {
-			flying = false;
 			Destroy(gameObject);
 		}
 	}

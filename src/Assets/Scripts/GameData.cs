@@ -108,7 +108,7 @@ public static class GameData {
 	}
 
 	public static void AddCoins(int coins) {
-		numCoins = Mathf.Max(0, numCoins + coins);
+		numCoins += coins;
 	}
 
 	public static int GetNumCoins() {

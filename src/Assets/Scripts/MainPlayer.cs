@@ -160,7 +160,7 @@ public class MainPlayer : MonoBehaviour {
 	}
 
 	void PlayClip (AudioClip clip) {
-		if (clip != null && GetComponent<AudioSource>() != null) {
+		if (clip != null) {
 			GetComponent<AudioSource>().PlayOneShot(clip);
 		}
 	}

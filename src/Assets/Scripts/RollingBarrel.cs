@@ -4,7 +4,6 @@ public class RollingBarrel : MonoBehaviour {
 
 	public int damage = 1;
 	public float range = 20f;
-	public Transform model;
 
 	private float speed;
 	private float travelled;
@@ -19,9 +18,6 @@ public class RollingBarrel : MonoBehaviour {
 		}
 		float step = speed * Time.deltaTime;
 		transform.position += transform.forward * step;
-		if (model != null) {
-			model.Rotate(Vector3.right, step * 360f / Mathf.PI);
-		}
 		travelled += Mathf.Abs(step);
 		if (travelled >= range) {
 			Destroy(gameObject);

@@ -147,7 +147,7 @@ public class Slice : MonoBehaviour {
 	}
 
 	public bool Claim (int x) {
-		if (x < 0 || x >= claims.Length || claims[x]) {
+		if (claims[x]) {
 			return false;
 		}
 		claims[x] = true;
@@ -155,15 +155,11 @@ public class Slice : MonoBehaviour {
 	}
 
 	public void Unclaim (int x) {
-		if (x >= 0 && x < claims.Length) {
-			claims[x] = false;
-		}
+		claims[x] = false;
 	}
 
 	public void AddEnemy (Enemy enemy) {
-		if (!enemies.Contains(enemy)) {
-			enemies.Add(enemy);
-		}
+		enemies.Add(enemy);
 	}
 
 	public void RemoveEnemy (Enemy enemy) {
@@ -171,9 +167,6 @@ public class Slice : MonoBehaviour {
 	}
 
 	protected Enemy AddZombie (int x) {
-		if (!Walkable(x) || claims[x]) {
-			return null;
-		}
 		return Zombie.Create(this, x);
 	}
 

@@ -18,7 +18,7 @@ public class Beam : MonoBehaviour {
 	}
 
 	void Update () {
-		if (lineRenderer == null || Time.time < fadeStart) {
+		if (Time.time < fadeStart) {
 			return;
 		}
 		Color c = new Color(color.r, color.g, color.b, color.a * Mathf.Clamp01(1f - (Time.time - fadeStart) / fadeTime));

@@ -46,9 +46,7 @@ public class GameController : MonoBehaviour {
 		curMenuType = type;
 		MonoBehaviour[] menus = { startMenu, deathMenu, characterMenu, weaponsMenu, coinsMenu, lootBoxMenu, settingsMenu };
 		foreach (MonoBehaviour m in menus) {
-			if (m != null) {
-				m.gameObject.SetActive(m == menu);
-			}
+			m.gameObject.SetActive(m == menu);
 		}
 	}
 
@@ -93,7 +91,7 @@ public class GameController : MonoBehaviour {
 
 	public void Pause (bool paused) {
 		GameData.gameState = paused ? GameState.PAUSED : GameState.RUNNING;
-		if (paused && countDown != null) {
+		if (paused) {
 			countDown.gameObject.SetActive(true);
 			countDown.unPauseButton.SetActive(true);
 		}
