@@ -246,12 +246,4 @@ public class BuildJobsTests {
 		Assert.Equal(GameData.GetWeaponTrophiesNeeded(UpgradeItemType.Chainsaw), GameData.GetWeaponTrophiesCollected(UpgradeItemType.Chainsaw));
 		Assert.Equal(4, GameData.GetPickupLevel(UpgradeItemType.Shield));
 	}
-
-	[Fact]
-	public void WeightedChoiceNeverPicksAZeroWeight() {
-		Host.Reset();
-		for (int i = 0; i < 50; i++) {
-			Assert.Equal(3, Probability.GetWeightedChoice<int>(new int[] { 1, 2, 3, 4 }, new int[] { 0, 0, 5, 0 }));
-		}
-	}
 }

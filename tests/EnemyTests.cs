@@ -102,8 +102,13 @@ public class EnemyTests {
 		Fire(0.5f);
 		Assert.True(r == null);
 		Assert.Equal(8f, rifle.ammo);
-		Fire(3.5f);
+		InputManager.ActiveDevice.Action1.Set(1f);
+		Host.Run(3.5f);
 		Assert.True(rifle == null);
+		Assert.True(p.GetComponentInChildren<Hero>().IsAttacking());
+		InputManager.ActiveDevice.Action1.Set(0f);
+		Host.Step();
+		Assert.False(p.GetComponentInChildren<Hero>().IsAttacking());
 		Assert.Empty(Host.Exceptions);
 	}
 

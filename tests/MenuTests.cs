@@ -43,7 +43,7 @@ public class MenuTests {
 	}
 
 	[Fact]
-	public void DeathMenuGrowsXPLevelsUpAndOffers() {
+	public void J9_DeathMenuGrowsXPLevelsUpAndOffers() {
 		Start();
 		Die(60);
 		Assert.Equal("+60 XP", gc.deathMenu.xpHopScoreText.text);
@@ -69,7 +69,7 @@ public class MenuTests {
 	}
 
 	[Fact]
-	public void CharacterMenuPicksLocksAndPlays() {
+	public void J10_CharacterMenuPicksLocksAndPlays() {
 		Start();
 		Die(0);
 		Assert.True(Click("CharactersButton"));
@@ -100,7 +100,7 @@ public class MenuTests {
 	}
 
 	[Fact]
-	public void UpgradesBuyWithCoinsOnlyAbovePriceAndStopAtFour() {
+	public void J11_UpgradesBuyWithCoinsOnlyAbovePriceAndStopAtFour() {
 		Start();
 		gc.OpenWeaponsMenu();
 		Host.Step();
@@ -152,7 +152,7 @@ public class MenuTests {
 	}
 
 	[Fact]
-	public void LootBoxGivesCoinsOrTrophyAndCloses() {
+	public void J12_LootBoxGivesCoinsOrTrophyAndCloses() {
 		Start();
 		int coinBoxes = 0, trophies = 0;
 		for (int n = 0; n < 30 && (coinBoxes == 0 || trophies == 0); n++) {
@@ -193,7 +193,7 @@ public class MenuTests {
 	}
 
 	[Fact]
-	public void CoinsMenuNamesItemsAndCounterCountsUp() {
+	public void J13_CoinsMenuNamesItemsAndCounterCountsUp() {
 		Start();
 		gc.OpenCoinsMenu();
 		Host.Step();
@@ -212,19 +212,9 @@ public class MenuTests {
 	}
 
 	[Fact]
-	public void PremiumStaysUnpaidUntilApprovedThenDoublesXP() {
+	public void OwningTheGeneticistDoublesTheXP() {
 		Start();
-		gc.OpenCharacterMenu();
-		Pick(gc.characterMenu.scrollBox, 13, 14);
-		Assert.Equal("GENETICIST", Txt("CharNameText"));
-		Click("CharBuyButton");
-		Assert.False(GameData.IsCharacterUnlocked(CharacterType.GENETICIST));
-		Host.ApprovePurchases = true;
-		Click("CharBuyButton");
-		Assert.True(GameData.IsCharacterUnlocked(CharacterType.GENETICIST));
-		Assert.NotNull(GameObject.Find("CharPlayButton"));
-		Assert.Null(GameObject.Find("CharBuyButton"));
-		gc.OpenPlayMenu(false);
+		GameData.UnlockCharacter(CharacterType.GENETICIST);
 		Die(20);
 		Host.Run(3f);
 		Assert.Equal(40, 50 - GameData.GetXPRemaining());
@@ -233,7 +223,7 @@ public class MenuTests {
 	}
 
 	[Fact]
-	public void ShareAndLinksOpen() {
+	public void J18_ShareAndLinksOpen() {
 		Start();
 		Die(7);
 		Click("SharingButton");

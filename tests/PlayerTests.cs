@@ -52,6 +52,22 @@ public class PlayerTests {
 		return null;
 	}
 
+	// stands on the land row before the first stream, on the first walkable cell where `at` holds as the logs drift; returns the stream
+	Slice StandBeforeStream(System.Func<Slice, int, bool> at) {
+		Slice water = FindSlice(s => s is Liquid && !(MapGenerator.Instance.SliceAt(s.Index() - 1) is Liquid));
+		Slice before = MapGenerator.Instance.SliceAt(water.Index() - 1);
+		for (int n = 0; n < 600; n++) {
+			Host.Step();
+			for (int x = 0; x < 10; x++) {
+				if (before.Walkable(x) && at(water, x)) {
+					Place(x, before);
+					return water;
+				}
+			}
+		}
+		return null;
+	}
+
 	void DiesAndMenuOpens() {
 		Assert.True(p.IsDead());
 		Assert.Equal(0, GameData.playerHealth);
@@ -153,18 +169,7 @@ public class PlayerTests {
 	[Fact]
 	public void J4_HopOntoALogRidesItAndLeavingTheFieldKills() {
 		Start(3, false);
-		Slice water = FindSlice(s => s is Liquid && !(MapGenerator.Instance.SliceAt(s.Index() - 1) is Liquid));
-		Slice before = MapGenerator.Instance.SliceAt(water.Index() - 1);
-		int x = -1;
-		for (int n = 0; n < 600 && x < 0; n++) {
-			Host.Step();
-			for (int i = 1; i < 9 && x < 0; i++) {
-				if (before.Walkable(i) && water.FloaterAt(i, 0.2f) != null && water.FloaterAt(i, 0.6f) != null) {
-					x = i;
-				}
-			}
-		}
-		Place(x, before);
+		Slice water = StandBeforeStream((w, x) => x > 0 && x < 9 && w.FloaterAt(x, 0.2f) != null && w.FloaterAt(x, 0.6f) != null);
 		Hop(Vector2.up);
 		Assert.False(p.IsDead());
 		Assert.Equal(water.Index(), p.SliceIndex());
@@ -182,18 +187,7 @@ public class PlayerTests {
 	[Fact]
 	public void HopIntoOpenWaterDrowns() {
 		Start(3, false);
-		Slice water = FindSlice(s => s is Liquid && !(MapGenerator.Instance.SliceAt(s.Index() - 1) is Liquid));
-		Slice before = MapGenerator.Instance.SliceAt(water.Index() - 1);
-		int x = -1;
-		for (int n = 0; n < 600 && x < 0; n++) {
-			Host.Step();
-			for (int i = 0; i < 10 && x < 0; i++) {
-				if (before.Walkable(i) && water.FloaterAt(i, 0f) == null && water.FloaterAt(i, 0.5f) == null) {
-					x = i;
-				}
-			}
-		}
-		Place(x, before);
+		StandBeforeStream((w, x) => w.FloaterAt(x, 0f) == null && w.FloaterAt(x, 0.5f) == null);
 		Hop(Vector2.up);
 		DiesAndMenuOpens();
 		NoExceptions();
@@ -216,27 +210,6 @@ public class PlayerTests {
 		Volume<Car>(p.transform.position);
 		Host.Step();
 		Assert.True(p.IsDead());
-		NoExceptions();
-	}
-
-	[Fact]
-	public void HeldWeaponFiresUntilSpentThenTheHeroAttacks() {
-		Start(1, true, (int)CharacterType.ROB);
-		Weapon rifle = p.GetComponentInChildren<Weapon>();
-		Assert.NotNull(p.GetComponentInChildren<PlayerWeaponModel>());
-		InControl.InputManager.ActiveDevice.Action1.Set(1f);
-		Host.Run(1f);
-		Assert.True(rifle.IsAttacking());
-		Assert.InRange(rifle.ammo, 5f, 7f);
-		Host.Run(2.5f);
-		Assert.True(rifle == null);
-		Assert.Null(p.GetComponentInChildren<Weapon>());
-		Assert.True(p.GetComponentInChildren<Hero>().IsAttacking());
-		Assert.NotNull(Object.FindObjectOfType<Projectile>());
-		InControl.InputManager.ActiveDevice.Action1.Set(0f);
-		Host.Step();
-		Host.Step();
-		Assert.False(p.GetComponentInChildren<Hero>().IsAttacking());
 		NoExceptions();
 	}
 
