@@ -82,10 +82,21 @@ public class EffectsTests {
 		Tap(Pad.Action1);
 		Assert.Equal(1, GameData.soundOff);
 		Assert.True(Lit("SoundOffButton"));
+		Tap(Pad.Action1);
+		Assert.Equal(0, GameData.soundOff);
 		Push(Vector2.down);
-		Assert.True(Lit("GraphicsHighButton") && !Lit("SoundOffButton"));
+		Assert.True(Lit("GraphicsHighButton") && !Lit("SoundOnButton"));
 		Tap(Pad.Action2);
 		Assert.Equal(MenuType.DEATH, GameController.curMenuType);
+		for (int k = 0; k < 2; k++) {
+			for (int n = 0; n < 20 && !Lit("SettingsButton"); n++) {
+				Push(Vector2.down);
+			}
+			Tap(Pad.Action1);
+			Assert.Equal(MenuType.SETTINGS, GameController.curMenuType);
+			Assert.Equal(0, GameData.soundOff);
+			Tap(Pad.Action2);
+		}
 		Assert.Empty(Host.Exceptions);
 	}
 

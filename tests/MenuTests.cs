@@ -96,6 +96,14 @@ public class MenuTests {
 		Assert.Equal((int)CharacterType.ELLE, GameData.curCharacter);
 		Assert.NotNull(GameObject.Find("Ellie(Clone)"));
 		Assert.Equal(MenuType.MAIN, GameController.curMenuType);
+		Die(0);
+		Assert.True(Click("CharactersButton"));
+		Pick(GameController.GetGameController().characterMenu.scrollBox, 1, 14);
+		Assert.True(Click("CharPlayButton"));
+		Host.Step();
+		Assert.False(MainPlayer.Instance.IsDead());
+		Assert.NotNull(GameObject.Find("Ellie(Clone)"));
+		Assert.Equal(MenuType.MAIN, GameController.curMenuType);
 		Assert.Empty(Host.Exceptions);
 	}
 

@@ -207,7 +207,8 @@ public class PlayerTests {
 		DiesAndMenuOpens();
 
 		Start();
-		Volume<Car>(p.transform.position);
+		Object.Instantiate(PrefabFactory.Instance.regularVehiclePrefabs[0], p.transform.position, Quaternion.identity);
+		Host.Step();
 		Host.Step();
 		Assert.True(p.IsDead());
 		NoExceptions();

@@ -82,12 +82,10 @@ namespace UnityEngine {
 		public static void RegisterResource(string path, Object asset) { resources[path] = asset; }
 		public static void UsePrefsFile(string path) { PrefsFile = path; PlayerPrefs.Load(); }
 
+		// a pass calls only the behaviours that were enabled when it began
 		static void Each(string message) {
-			int n = comps.Count;
-			for (int i = 0; i < n; i++) {
-				var c = comps[i];
-				if (c.onEnabled && c.started && !c.destroyed) Call(c, message);
-			}
+			foreach (var c in comps.Where(c => c.onEnabled && c.started && !c.destroyed).ToList())
+				if (c.onEnabled && !c.destroyed) Call(c, message);
 		}
 
 		static void DestroyDue() {

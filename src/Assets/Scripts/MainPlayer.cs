@@ -166,10 +166,6 @@ public class MainPlayer : MonoBehaviour {
 	}
 
 	void OnTriggerEnter (Collider other) {
-		if (other.GetComponentInParent<Car>() != null) {
-			Squash();
-			return;
-		}
 		PlayerDamagingCollider damager = other.GetComponent<PlayerDamagingCollider>();
 		if (damager != null) {
 			Damage(damager.damage);

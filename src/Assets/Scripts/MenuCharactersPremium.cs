@@ -87,6 +87,8 @@ public class MenuCharactersPremium : MonoBehaviour {
 	}
 
 	public void PurchaseSucceeded() {
-		UpdateUI();
+		if(isSelected) {
+			UpdateUI();
+		}
 	}
 }

@@ -52,7 +52,7 @@ public class GameController : MonoBehaviour {
 
 	public void OpenPlayMenu (bool intro) {
 		ShowMenu(MenuType.MAIN, startMenu);
-		if (intro) {
+		if (intro || MainPlayer.Instance.IsDead()) {
 			startMenu.RunWithIntro();
 		} else {
 			startMenu.Run();
