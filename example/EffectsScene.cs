@@ -12,8 +12,21 @@ public static class EffectsScene {
 
 		GameObject sun = new GameObject("Sun");
 		sun.transform.rotation = Quaternion.Euler(50f, -30f, 0f);
-		sun.AddComponent<Light>();
+		sun.AddComponent<Light>().shadows = LightShadows.Soft;
 		sun.AddComponent<Sun>();
+		sun.AddComponent<ShadowDisabler>();
+		GameObject mist = Blanks.Child(cam, "Mist");
+		mist.AddComponent<ParticleSystem>();
+		ParticleFix fix = mist.AddComponent<ParticleFix>();
+		fix.playOnAwake = true;
+		fix.disableOnLowQuality = true;
+
+		// the listener's volume is 0 as the scene opens; the clip's event fades it in unless sound is off
+		GameObject fade = new GameObject("FadeVolumeIn");
+		fade.AddComponent<FadeVolumeIn>();
+		AnimationClip volumeIn = new AnimationClip { name = "VolumeIn", length = 0.5f };
+		volumeIn.AddEvent(new AnimationEvent { time = 0.1f, functionName = "FadeVolume" });
+		fade.AddComponent<Animation>().clip = volumeIn;
 
 		if (drop == null) {
 			drop = Host.Prefab("Raindrop");
@@ -49,7 +62,6 @@ public static class EffectsScene {
 			t.AddComponent<AmbientSoundTrigger>();
 			Host.RegisterResource(AmbientTriggerPath, t);
 		}
-		AmbientSoundTrigger.Create(0, SoundscapeType.Woods);
 
 		new GameObject("ListenerFollow").AddComponent<AudioListenerScript>().follow = player;
 

@@ -54,6 +54,8 @@ public static class MenuScene {
 		Btn("CharactersButton", t, gc.OpenCharacterMenu);
 		Btn("UpgradesButton", t, gc.OpenWeaponsMenu);
 		Btn("SettingsButton", t, gc.OpenSettingsMenu);
+		Btn("LeaderboardButton", t, d.ShowLeaderboard);
+		Btn("AchievementsButton", t, d.ShowAchievements);
 		LevelBar bar = d.levelXPBar = Go("XPBar", t).AddComponent<Image>().gameObject.AddComponent<LevelBar>();
 		bar.timePerPoint = 0.02f;
 		bar.doneXPMessageObj = d.gameObject;

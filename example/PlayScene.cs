@@ -132,6 +132,8 @@ public static class PlayScene {
 		tc.shootUpFlasher = Blanks.Child(tc, "ShootUpFlasher").AddComponent<UIFlasher>();
 		tc.shootLeftFlasher.gameObject.AddComponent<UnityEngine.UI.Image>();
 		tc.shootUpFlasher.gameObject.AddComponent<UnityEngine.UI.Image>();
+		tc.shootLeftFlasher.gameObject.SetActive(false);
+		tc.shootUpFlasher.gameObject.SetActive(false);
 
 		Make<HeartScript>("HeartScript");
 		GameObject score = new GameObject("ScoreText");
@@ -139,7 +141,9 @@ public static class PlayScene {
 		Blanks.Fill(score.AddComponent<ScoreText>());
 		gc.countDown = Make<CountDown>("CountDown");
 		gc.countDown.gc = gc;
+		gc.countDown.unPauseButton.AddComponent<UnityEngine.UI.Button>().onClick.AddListener(gc.countDown.Go);
 		gc.countDown.gameObject.SetActive(false);
+		new GameObject("PauseButton").AddComponent<UnityEngine.UI.Button>().onClick.AddListener(() => gc.Pause(true));
 
 		MenuScene.Build(gc);
 		StartMenu(gc);
@@ -155,6 +159,8 @@ public static class PlayScene {
 		Clips(sm.everyplayAnim, "everyPlayuiIn", "everyPlayuiOut");
 		Clips(sm.socialAnim, "socialUiIn", "socialUiOut");
 		sm.dismissButton.AddComponent<UnityEngine.UI.Button>().onClick.AddListener(sm.Dismiss);
+		sm.socialButton.AddComponent<UnityEngine.UI.Button>().onClick.AddListener(sm.OpenSocialMenu);
+		sm.cameraButton.AddComponent<UnityEngine.UI.Button>().onClick.AddListener(sm.OpenEPMenu);
 		sm.heartButton.AddComponent<UnityEngine.UI.Button>().onClick.AddListener(() => AdController.Instance().ShowARewardedVideo());
 		OpenAppLink link = sm.gameObject.AddComponent<OpenAppLink>();
 		sm.facebookButton.AddComponent<UnityEngine.UI.Button>().onClick.AddListener(link.OpenFBUrl);

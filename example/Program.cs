@@ -1,9 +1,10 @@
 using System;
 using System.Globalization;
 using System.IO;
-using System.Reflection;
 using System.Text;
 using UnityEngine;
+using UnityEngine.EventSystems;
+using UnityEngine.UI;
 using InControl;
 using Object = UnityEngine.Object;
 
@@ -37,7 +38,11 @@ public static class Program {
 			Host.Exceptions.Clear();
 		}
 		Console.Write(State());
-		// the end of input quits: Unity destroys every object
+		Quit();
+	}
+
+	// the end of input quits: Unity destroys every object
+	public static void Quit() {
 		foreach (GameObject g in Object.FindObjectsOfType<GameObject>()) {
 			Object.Destroy(g);
 		}
@@ -57,9 +62,13 @@ public static class Program {
 			InputManager.ActiveDevice.Action1.Set(0f);
 			Host.Step();
 			break;
-		case "click": Click(w[1], w[2], w.Length > 3 ? w[3] : null); break;
+		case "click":
+			if (!Click(w[1])) {
+				Console.WriteLine("? click " + w[1] + ": no button of that name is shown");
+			}
+			break;
 		case "state": Console.Write(State()); break;
-		default: Console.WriteLine("? " + w[0] + " (up, down, left, right, attack <s>, wait <s>, click <object> <method> [arg], state)"); break;
+		default: Console.WriteLine("? " + w[0] + " (up, down, left, right, attack <s>, wait <s>, click <button>, state)"); break;
 		}
 	}
 
@@ -74,27 +83,16 @@ public static class Program {
 		Host.Run(0.3f);
 	}
 
-	public static void Click(string objectName, string method, string arg) {
+	// taps the Button on the active object of that name (its onClick, as a tap or a submit does); false when none is shown
+	public static bool Click(string objectName) {
 		GameObject go = GameObject.Find(objectName);
-		if (go == null) {
-			throw new Exception("no active object " + objectName);
+		if (go == null || go.GetComponent<Button>() == null) {
+			return false;
 		}
-		foreach (MonoBehaviour mb in go.GetComponents<MonoBehaviour>()) {
-			foreach (MethodInfo m in mb.GetType().GetMethods(BindingFlags.Public | BindingFlags.Instance)) {
-				ParameterInfo[] ps = m.GetParameters();
-				if (m.Name != method || ps.Length != (arg == null ? 0 : 1)) {
-					continue;
-				}
-				try {
-					m.Invoke(mb, arg == null ? null : new object[] { Convert.ChangeType(arg, ps[0].ParameterType, CultureInfo.InvariantCulture) });
-				} catch (TargetInvocationException e) {
-					Debug.LogException(e.InnerException);
-				}
-				Host.Step();
-				return;
-			}
-		}
-		throw new Exception("no public " + method + " on " + objectName);
+		ExecuteEvents.Execute(go, new BaseEventData(EventSystem.current), ExecuteEvents.submitHandler);
+		Host.Step();
+		Host.Step(); // a tap that reloads "Play" leaves the new scene started
+		return true;
 	}
 
 	public static string State() {
@@ -127,11 +125,9 @@ public static class Program {
 				if (s.Death(x)) {
 					c = s.FloaterAt(x) != null ? '=' : '~';
 				}
-				foreach (Enemy e in enemies) {
-					if (Mathf.RoundToInt(e.transform.position.x) == x && Mathf.RoundToInt(e.transform.position.z) == z) {
-						c = 'E';
-					}
-				}
+				c = Mark(c, x, z, enemies, 'E');
+				c = Mark(c, x, z, Object.FindObjectsOfType<Car>(), 'C');
+				c = Mark(c, x, z, Object.FindObjectsOfType<Herder>(), 'H');
 				if (x == px && z == pz) {
 					c = '@';
 				}
@@ -139,7 +135,16 @@ public static class Program {
 			}
 			sb.AppendLine("|");
 		}
-		sb.AppendLine("     . walkable  # blocked  ~ water  = floater  E enemy  @ player");
+		sb.AppendLine("     . walkable  # blocked  ~ water  = floater  E enemy  C car  H herder  @ player");
 		return sb.ToString();
+	}
+
+	static char Mark(char c, int x, int z, Component[] things, char mark) {
+		foreach (Component t in things) {
+			if (Mathf.RoundToInt(t.transform.position.x) == x && Mathf.RoundToInt(t.transform.position.z) == z) {
+				return mark;
+			}
+		}
+		return c;
 	}
 }

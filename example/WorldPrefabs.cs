@@ -10,6 +10,7 @@ public static class WorldPrefabs {
 		slices = new List<SlicePrefab>(pf.slicePrefabs);
 		GameObject tree = Host.Prefab("Tree");
 		tree.AddComponent<MeshRenderer>();
+		Host.Prefab("Canopy", tree.transform).AddComponent<HighQualityModel>();
 		exteriors = new Object[] { tree };
 
 		Object rock = Block("Rock", 10, false, Piercing.Metal);
@@ -42,8 +43,12 @@ public static class WorldPrefabs {
 		Object[] herders = new Object[] { Herder("Triceratops", true), Herder("Gallimimus", false) };
 		Herd fieldHerd = Slice<Herd>("fieldherd");
 		fieldHerd.herderPrefab = new GameObject[] { (GameObject)herders[0], (GameObject)herders[1] };
+		fieldHerd.minSpacing = 3f;
+		fieldHerd.maxSpacing = 8f;
 		Herd jungleHerd = Slice<Herd>("jungleherd");
 		jungleHerd.herderPrefab = fieldHerd.herderPrefab;
+		jungleHerd.minSpacing = 3f;
+		jungleHerd.maxSpacing = 8f;
 		jungleHerd.obstacles = new Object[] { bush, log };
 
 		Pen pen = Slice<Pen>("pen");

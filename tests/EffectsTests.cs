@@ -177,18 +177,26 @@ public class EffectsTests {
 		RainEffect rain = Object.FindObjectOfType<RainEffect>();
 		Light sun = Object.FindObjectOfType<Sun>().GetComponent<Light>();
 		Vector3 at = MainPlayer.Instance.transform.position;
-		Assert.True(asm.woodsSource.isPlaying);
+		AudioSource[] all = { asm.graveyardSource, asm.woodsSource, asm.prisonSource, asm.townSource };
+		Assert.Empty(all.Where(s => s.isPlaying));
+		AmbientSoundTrigger.Create(Mathf.RoundToInt(at.z), SoundscapeType.Woods);
 		Box("RainStart", 0, at, Vector3.one, true).AddComponent<RainTrigger>().startRain = true;
 		Host.Run(3f);
+		Assert.Equal(new[] { asm.woodsSource }, all.Where(s => s.isPlaying));
 		Assert.True(rain.GetComponent<AudioSource>().volume > 0.9f);
 		Assert.True(rain.GetComponent<ParticleSystem>().emitted > 0);
 		Assert.True(sun.intensity < 0.5f);
 		Box("RainStop", 0, at, Vector3.one, true).AddComponent<RainTrigger>();
 		AmbientSoundTrigger.Create(Mathf.RoundToInt(at.z), SoundscapeType.Town);
-		Host.Run(3f);
+		Host.Run(1f);
+		Assert.True(asm.woodsSource.isPlaying && asm.townSource.isPlaying);
+		Assert.Equal(0.5f, asm.townSource.volume, 1);
+		AmbientSoundManager.ChangeSoundscape(SoundscapeType.None);
+		Host.Run(2f);
 		Assert.True(rain.GetComponent<AudioSource>().volume < 0.1f);
 		Assert.True(sun.intensity > 0.9f);
-		Assert.True(asm.townSource.isPlaying && !asm.woodsSource.isPlaying);
+		Assert.Equal(1f, asm.townSource.volume);
+		Assert.Equal(new[] { asm.townSource }, all.Where(s => s.isPlaying));
 		Assert.Equal(at.x, GameObject.Find("ListenerFollow").transform.position.x);
 		Assert.Empty(Host.Exceptions);
 	}
@@ -228,24 +236,6 @@ public class EffectsTests {
 		Frames(30);
 		Assert.All(drops, d => Assert.True(d == null));
 		GameData.lowQualityMode = 0;
-	}
-
-	[Fact]
-	public void CrossfadeEndsWithOnlyTheNewSoundscape() {
-		Play();
-		AmbientSoundManager asm = Object.FindObjectOfType<AmbientSoundManager>();
-		AmbientSoundManager.ChangeSoundscape(SoundscapeType.Prison);
-		Host.Run(1f);
-		Assert.True(asm.woodsSource.isPlaying && asm.prisonSource.isPlaying);
-		Assert.Equal(0.5f, asm.prisonSource.volume, 1);
-		Host.Run(1.2f);
-		Assert.Equal(1f, asm.prisonSource.volume);
-		AudioSource[] all = { asm.graveyardSource, asm.woodsSource, asm.prisonSource, asm.townSource };
-		Assert.Equal(new[] { asm.prisonSource }, all.Where(s => s.isPlaying));
-		AmbientSoundManager.ChangeSoundscape(SoundscapeType.Prison);
-		AmbientSoundManager.ChangeSoundscape(SoundscapeType.None);
-		Host.Step();
-		Assert.Equal(new[] { asm.prisonSource }, all.Where(s => s.isPlaying));
 	}
 
 	[Fact]

@@ -84,9 +84,9 @@ public class PlayerTests {
 		Assert.True(gc.startMenu.gameObject.activeSelf);
 		Assert.False(gc.startMenu.cameraButton.activeSelf);
 		Assert.Equal(AdController.IsRewardedLoaded(), gc.startMenu.heartButton.activeSelf);
-		gc.startMenu.OpenSocialMenu();
+		Assert.True(Program.Click("socialButton"));
 		Assert.True(gc.startMenu.socialAnim.IsPlaying("socialUiIn"));
-		gc.startMenu.OpenSocialMenu();
+		Assert.True(Program.Click("socialButton"));
 		Assert.True(gc.startMenu.socialAnim.IsPlaying("socialUiOut"));
 		InControl.InputManager.ActiveDevice.DPad.Set(Vector2.up);
 		Host.Step();
@@ -132,29 +132,36 @@ public class PlayerTests {
 	public void J8_DamageLowersHeartsThenDeathCrumblesAndOpensDeathMenu() {
 		Start();
 		HeartScript hearts = Object.FindObjectOfType<HeartScript>();
+		Host.Step();
+		Vector3 cam = Camera.main.transform.position;
 		Assert.False(p.Damage(2));
+		Assert.False(p.Damage(0));
 		Host.Step();
 		Assert.Equal(3, GameData.playerHealth);
+		Assert.NotEqual(cam, Camera.main.transform.position);
 		Assert.True(hearts.heart3.activeSelf);
 		Assert.False(hearts.heart4.activeSelf);
 		Assert.Null(DeathCamera.Instance.GetComponent<Camera>().targetTexture);
 		Assert.True(p.Damage(3));
+		Assert.False(p.Damage(1));
 		Assert.Null(p.GetComponentInChildren<Hero>().parts[0].transform.parent);
 		Assert.NotNull(DeathCamera.Instance.GetComponent<Camera>().targetTexture);
 		DiesAndMenuOpens();
+		Hop(Vector2.up);
+		Assert.Equal(0, p.SliceIndex());
 		NoExceptions();
 	}
 
 	[Fact]
 	public void J15_PauseStopsTheWorldAndCountdownResumes() {
 		Start();
-		gc.Pause(true);
+		Assert.True(Program.Click("PauseButton"));
 		Assert.Equal(GameState.PAUSED, GameData.gameState);
 		Hop(Vector2.up);
 		Assert.Equal(0, p.SliceIndex());
 		CountDown cd = gc.countDown;
 		Assert.True(cd.gameObject.activeSelf);
-		cd.Go();
+		Assert.True(Program.Click("unPauseButton"));
 		Host.Run(2.5f);
 		Assert.Equal("1", cd.textObj.text);
 		Assert.Equal(GameState.PAUSED, GameData.gameState);
@@ -251,20 +258,6 @@ public class PlayerTests {
 		Hop(Vector2.up);
 		Assert.Equal(1, GameData.GetScore());
 		Assert.Equal(3, GameData.GetTopScore());
-		NoExceptions();
-	}
-
-	[Fact]
-	public void DamageKillsOnlyOnceAtZeroHealth() {
-		Start();
-		Assert.False(p.Damage(4));
-		Assert.False(p.Damage(0));
-		Assert.Equal(1, GameData.playerHealth);
-		Assert.True(p.Damage(5));
-		Assert.Equal(0, GameData.playerHealth);
-		Assert.False(p.Damage(1));
-		Hop(Vector2.up);
-		Assert.Equal(0, p.SliceIndex());
 		NoExceptions();
 	}
 }
