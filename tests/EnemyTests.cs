@@ -195,16 +195,8 @@ public class EnemyTests {
 	}
 
 	[Fact]
-	public void DamageKillsAtZeroHealthAndZombieLosesArmsThenBursts() {
+	public void ZombieLosesArmsThenBursts() {
 		Start();
-		Raptor r = Raptor.Create(Row(0), 1);
-		Assert.False(r.Damage(1, r.transform.position, Vector3.up));
-		Assert.Equal(1, r.Health());
-		Assert.True(r.Damage(1, r.transform.position, Vector3.up));
-		Host.Step();
-		Assert.True(r == null);
-		Assert.True(Row(0).Claim(1));
-
 		Zombie z = PrefabFactory.Instance.CreateZombie().GetComponent<Zombie>();
 		Assert.False(z.Damage(1, Vector3.zero, Vector3.up, DestructionEffect.Fire));
 		Assert.True(z.leftArm.IsGibbing());

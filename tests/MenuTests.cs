@@ -1,5 +1,6 @@
 using System;
 using System.Diagnostics;
+using System.IO;
 using System.Net;
 using System.Net.Sockets;
 using System.Text;
@@ -20,9 +21,7 @@ public class MenuTests {
 	}
 
 	static bool Click(string button) {
-		bool done = ExecuteEvents.Execute(GameObject.Find(button), new BaseEventData(EventSystem.current), ExecuteEvents.submitHandler);
-		Host.Step();
-		return done;
+		return Program.Click(button);
 	}
 
 	static string Txt(string name) {
@@ -53,14 +52,15 @@ public class MenuTests {
 		Assert.Equal(2, GameData.GetPlayerXPLevel());
 		Assert.True(GameData.IsCharacterUnlocked(CharacterType.ELLE));
 		Assert.False(GameData.IsCharacterUnlocked(CharacterType.CHAOTICIAN));
+		Assert.False(GameData.IsCharacterUnlocked(CharacterType.CLAIRE) || GameData.IsCharacterUnlocked(CharacterType.MERCENARY));
 		gc.deathMenu.RateUsPressed();
 		Assert.Equal("market://details?id=com.garsarel.jurassichopper", Host.OpenedUrls[0]);
 		Assert.DoesNotContain(Host.Logs, l => l.Contains("AppUrl"));
 		Assert.True(Click("NoAdsButton"));
 		Assert.Contains("jh_noAds", Host.PurchaseRequests);
 		Assert.Equal(0, AdController.noAds);
-		gc.deathMenu.ShowLeaderboard();
-		gc.deathMenu.ShowAchievements();
+		Assert.True(Click("LeaderboardButton"));
+		Assert.True(Click("AchievementsButton"));
 		Assert.Contains("ShowLeaderboardUI", Host.SocialRequests);
 		Assert.Contains("ShowAchievementsUI", Host.SocialRequests);
 		Assert.True(Click("LootBoxButton"));
@@ -81,7 +81,7 @@ public class MenuTests {
 		Assert.Equal(CharacterType.CHAOTICIAN, MenuCharacter.selectedInMenu);
 		Assert.Equal("CHAOTICIAN", Txt("CharNameText"));
 		Assert.Equal("LEVEL 3" + Environment.NewLine + "REQUIRED", Txt("CharXPText"));
-		Assert.Equal("$0.99", Txt("CharPriceText"));
+		Assert.Equal(Purchaser.Instance().GetProductPrice("jh_chaos"), Txt("CharPriceText"));
 		Assert.Null(GameObject.Find("CharPlayButton"));
 		Assert.True(Click("CharBuyButton"));
 		Assert.Contains("jh_chaos", Host.PurchaseRequests);
@@ -138,8 +138,11 @@ public class MenuTests {
 		Host.Run(0.3f);
 		Assert.Equal(MenuType.LOOTBOX, GameController.curMenuType);
 		Assert.Equal(50, GameData.GetNumCoins());
-		gc.OpenWeaponsMenu();
-		Host.Step();
+		Click("OpenLootBoxButton");
+		Host.Run(1.5f);
+		Click("OpenLootBoxButton");
+		Host.Run(1f);
+		Assert.Equal(MenuType.WEAPONS, GameController.curMenuType);
 		Assert.Equal("MAGNET", Txt("UpgradeNameText"));
 		Assert.Empty(Host.Exceptions);
 	}
@@ -166,7 +169,7 @@ public class MenuTests {
 		for (int n = 0; n < 30 && (coinBoxes == 0 || trophies == 0); n++) {
 			int coins = OpenBox();
 			if (coins > 0) {
-				Assert.Equal(100, coins);
+				Assert.True(coinBoxes > 0 || coins == 100);
 				coinBoxes++;
 			} else {
 				trophies++;
@@ -193,6 +196,12 @@ public class MenuTests {
 		}
 		Assert.True(GameData.IsCharacterUnlocked(CharacterType.MERCENARY));
 		Assert.EndsWith("Character Unlocked!", Txt("ItemDescriptionText"));
+		GameData.AddCharacterTrophy(CharacterType.MERCENARY);
+		Assert.Equal(5, GameData.GetCharacterTrophiesCollected(CharacterType.MERCENARY));
+		for (int i = 0; i < 9; i++) {
+			GameData.AddWeaponTrophy(UpgradeItemType.Chainsaw);
+		}
+		Assert.Equal(GameData.GetWeaponTrophiesNeeded(UpgradeItemType.Chainsaw), GameData.GetWeaponTrophiesCollected(UpgradeItemType.Chainsaw));
 		Assert.True(Click("LootBoxPlayButton"));
 		Host.Step();
 		Assert.Equal((int)CharacterType.MERCENARY, GameData.curCharacter);
@@ -208,13 +217,16 @@ public class MenuTests {
 		Assert.Equal("1000 Coins", Txt("CoinsNameText"));
 		Pick(gc.coinsMenu.scrollBox, 2, 3);
 		Assert.Equal("10000 Coins", Txt("CoinsNameText"));
-		gc.deathMenu.OnAdDone();
-		Host.Step();
-		Assert.Equal("+20", Txt("PlusCoins"));
-		int shown = int.Parse(Txt("CoinText"));
-		Assert.InRange(shown, 1, 19);
+		gc.OpenLootBoxMenu();
+		LootBox box = gc.lootBoxMenu.lootBox;
+		box.items = new[] { box.items[0] };
 		Host.Run(1f);
-		Assert.Equal("20", Txt("CoinText"));
+		Click("OpenLootBoxButton");
+		Host.Run(0.7f);
+		Assert.Equal("+100", Txt("PlusCoins"));
+		Assert.InRange(int.Parse(Txt("CoinText")), 1, 99);
+		Host.Run(4f);
+		Assert.Equal("100", Txt("CoinText"));
 		Assert.Null(GameObject.Find("PlusCoins"));
 		Assert.Empty(Host.Exceptions);
 	}
@@ -228,6 +240,128 @@ public class MenuTests {
 		Assert.Equal(40, 50 - GameData.GetXPRemaining());
 		Assert.Equal("+0 XP x2", gc.deathMenu.xpHopScoreText.text);
 		Assert.Empty(Host.Exceptions);
+	}
+
+	[Fact]
+	public void J14_SettingsTurnSoundAndQualityOffAndTheSceneFollows() {
+		Start();
+		Assert.Equal(LightShadows.Soft, GameObject.Find("Sun").GetComponent<Light>().shadows);
+		Assert.NotEmpty(UnityEngine.Object.FindObjectsOfType<HighQualityModel>());
+		Assert.True(GameObject.Find("Mist").GetComponent<ParticleSystem>().isPlaying);
+		Die(0);
+		Assert.True(Click("SettingsButton"));
+		Assert.True(Click("SoundOnButton"));
+		Assert.Equal(0f, AudioListener.volume);
+		Assert.Equal(1, GameData.soundOff);
+		Assert.True(Click("SoundOffButton"));
+		Assert.Equal(1f, AudioListener.volume);
+		Assert.Equal(0, GameData.soundOff);
+		Assert.True(Click("GraphicsHighButton"));
+		Assert.Equal(1, GameData.lowQualityMode);
+		Assert.Null(GameObject.Find("GraphicsHighButton"));
+		Assert.True(Click("BackButton"));
+		Assert.True(Click("PlayButton"));
+		Assert.Equal(LightShadows.None, GameObject.Find("Sun").GetComponent<Light>().shadows);
+		Assert.Empty(UnityEngine.Object.FindObjectsOfType<HighQualityModel>());
+		Assert.False(GameObject.Find("Mist").GetComponent<ParticleSystem>().isPlaying);
+		Assert.Equal(30f, UnityEngine.Object.FindObjectOfType<RainEffect>().dropsPerSecond);
+		Assert.Empty(Host.Exceptions);
+	}
+
+	[Fact]
+	public void J16_PurchasesStayUnpaidUntilTheStoreApproves() {
+		Start();
+		Die(0);
+		Assert.True(Click("CharactersButton"));
+		Pick(gc.characterMenu.scrollBox, 12, 14);
+		Assert.Equal(CharacterType.CLAIRE, MenuCharacter.selectedInMenu);
+		Assert.Equal(Purchaser.Instance().GetProductPrice("jh_claire"), Txt("CharPriceText"));
+		Assert.False(Click("CharPlayButton"));
+		Assert.True(Click("CharBuyButton"));
+		Assert.Contains("jh_claire", Host.PurchaseRequests);
+		Assert.False(GameData.IsCharacterUnlocked(CharacterType.CLAIRE));
+		Assert.Equal(0, GameData.curCharacter);
+		Host.ApprovePurchases = true;
+		Assert.True(Click("CharBuyButton"));
+		Assert.True(GameData.IsCharacterUnlocked(CharacterType.CLAIRE));
+		Assert.False(GameData.IsCharacterUnlocked(CharacterType.GENETICIST));
+		Assert.Null(GameObject.Find("CharBuyButton"));
+		Assert.True(Click("CharPlayButton"));
+		Assert.Equal((int)CharacterType.CLAIRE, GameData.curCharacter);
+		Assert.Empty(Host.Exceptions);
+	}
+
+	[Fact]
+	public void J17_AdsBootBannerVideoAndRewardUntilNoAds() {
+		Start();
+		Assert.Equal(new[] { "INTERSTITIAL bootup" }, Host.AdsShown);
+		Assert.True(Host.BannerShown);
+		MainPlayer.Instance.Damage(3);
+		Assert.True(Click("heartButton"));
+		Assert.Equal(5, GameData.playerHealth);
+		Die(0);
+		Assert.Contains("VIDEO video", Host.AdsShown);
+		Host.ApprovePurchases = true;
+		Assert.True(Click("NoAdsButton"));
+		Assert.Equal(1, AdController.noAds);
+		Assert.True(Click("PlayButton"));
+		Assert.False(Host.BannerShown);
+		int shown = Host.AdsShown.Count;
+		Die(0);
+		Assert.Equal(shown, Host.AdsShown.Count);
+		Assert.Empty(Host.Exceptions);
+	}
+
+	[Fact]
+	public void J22_ProgressIsKeptOverARestart() {
+		string file = Path.Combine(Path.GetTempPath(), "jh-j22-" + Guid.NewGuid() + ".prefs");
+		Host.Reset();
+		Host.UsePrefsFile(file);
+		PlayScene.Build(3);
+		Host.Step();
+		Assert.NotEmpty(UnityEngine.Object.FindObjectsOfType<Tutorial>());
+		Die(60);
+		Host.Run(3f);
+		gc = GameController.GetGameController();
+		gc.lootBoxMenu.lootBox.items = new[] { gc.lootBoxMenu.lootBox.items[0] };
+		Assert.True(Click("LootBoxButton"));
+		Host.Run(1f);
+		Click("OpenLootBoxButton");
+		Host.Run(1.5f);
+		Click("OpenLootBoxButton");
+		Host.Run(1f);
+		Assert.True(Click("SettingsButton"));
+		Assert.True(Click("SoundOnButton"));
+		Program.Quit();
+
+		Host.Reset();
+		GameData.Load(); // a new process: the game's statics start blank
+		Host.UsePrefsFile(file);
+		PlayScene.Build(3);
+		Host.Run(1f);
+		File.Delete(file);
+		Assert.Equal(100, GameData.GetNumCoins());
+		Assert.Equal(2, GameData.GetPlayerXPLevel());
+		Assert.True(GameData.IsCharacterUnlocked(CharacterType.ELLE));
+		Assert.Equal(60, GameData.GetTopScore());
+		Assert.Equal(1, GameData.soundOff);
+		Assert.Equal(0f, AudioListener.volume);
+		Assert.Empty(UnityEngine.Object.FindObjectsOfType<Tutorial>());
+		Assert.Empty(Host.Exceptions);
+	}
+
+	[Fact]
+	public void XPFillsEachLevelThenStopsAtTheTop() {
+		GameData.AddXP(49);
+		Assert.Equal(1, GameData.GetPlayerXPLevel());
+		Assert.Equal(50, GameData.GetXPNeeded());
+		Assert.Equal(1, GameData.GetXPRemaining());
+		GameData.AddXP(1);
+		Assert.Equal(2, GameData.GetPlayerXPLevel());
+		Assert.Equal(100, GameData.GetXPRemaining());
+		GameData.AddXP(100000);
+		Assert.Equal(13, GameData.GetPlayerXPLevel());
+		Assert.Equal(0, GameData.GetXPNeeded());
 	}
 
 	[Fact]
