@@ -178,7 +178,7 @@ public class EffectsTests {
 		Light sun = Object.FindObjectOfType<Sun>().GetComponent<Light>();
 		Vector3 at = MainPlayer.Instance.transform.position;
 		AudioSource[] all = { asm.graveyardSource, asm.woodsSource, asm.prisonSource, asm.townSource };
-		Assert.Empty(all.Where(s => s.isPlaying));
+		Assert.DoesNotContain(all, s => s.isPlaying);
 		AmbientSoundTrigger.Create(Mathf.RoundToInt(at.z), SoundscapeType.Woods);
 		Box("RainStart", 0, at, Vector3.one, true).AddComponent<RainTrigger>().startRain = true;
 		Host.Run(3f);
