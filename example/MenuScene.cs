@@ -238,6 +238,7 @@ public static class MenuScene {
 		SendEmailToSupport e = s.gameObject.AddComponent<SendEmailToSupport>();
 		e.appName = "Jurassic Hopper";
 		Btn("SupportButton", t, e.SendEmail);
+		Btn("RestoreButton", t, () => Purchaser.Instance().RestorePurchases());
 		return s;
 	}
 

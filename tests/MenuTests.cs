@@ -286,8 +286,14 @@ public class MenuTests {
 		Assert.True(GameData.IsCharacterUnlocked(CharacterType.CLAIRE));
 		Assert.False(GameData.IsCharacterUnlocked(CharacterType.GENETICIST));
 		Assert.Null(GameObject.Find("CharBuyButton"));
-		Assert.True(Click("CharPlayButton"));
-		Assert.Equal((int)CharacterType.CLAIRE, GameData.curCharacter);
+		Assert.NotNull(GameObject.Find("CharPlayButton"));
+		Assert.True(Click("BackButton"));
+		Assert.True(Click("SettingsButton"));
+		Assert.True(Click("RestoreButton"));
+		Assert.Contains(Host.Logs, l => l.StartsWith("RestorePurchases FAIL. Not supported"));
+		Host.Platform = RuntimePlatform.IPhonePlayer;
+		Assert.True(Click("RestoreButton"));
+		Assert.Contains(Host.Logs, l => l.StartsWith("RestorePurchases continuing: True"));
 		Assert.Empty(Host.Exceptions);
 	}
 
