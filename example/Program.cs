@@ -108,6 +108,8 @@ public static class Program {
 		}
 		sb.AppendLine("player " + pos.x.ToString("0.0", CultureInfo.InvariantCulture) + "," + pz);
 		Enemy[] enemies = Object.FindObjectsOfType<Enemy>();
+		Car[] cars = Object.FindObjectsOfType<Car>();
+		Herder[] herders = Object.FindObjectsOfType<Herder>();
 		foreach (Enemy e in enemies) {
 			Vector3 ep = e.transform.position;
 			if (Mathf.Abs(ep.z - pz) <= 5f) {
@@ -126,8 +128,8 @@ public static class Program {
 					c = s.FloaterAt(x) != null ? '=' : '~';
 				}
 				c = Mark(c, x, z, enemies, 'E');
-				c = Mark(c, x, z, Object.FindObjectsOfType<Car>(), 'C');
-				c = Mark(c, x, z, Object.FindObjectsOfType<Herder>(), 'H');
+				c = Mark(c, x, z, cars, 'C');
+				c = Mark(c, x, z, herders, 'H');
 				if (x == px && z == pz) {
 					c = '@';
 				}

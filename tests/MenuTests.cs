@@ -330,10 +330,7 @@ public class MenuTests {
 		Host.Run(3f);
 		gc = GameController.GetGameController();
 		gc.lootBoxMenu.lootBox.items = new[] { gc.lootBoxMenu.lootBox.items[0] };
-		Assert.True(Click("LootBoxButton"));
-		Host.Run(1f);
-		Click("OpenLootBoxButton");
-		Host.Run(1.5f);
+		Assert.Equal(100, OpenBox());
 		Click("OpenLootBoxButton");
 		Host.Run(1f);
 		Assert.True(Click("SettingsButton"));
