@@ -196,6 +196,7 @@ public class Purchaser : MonoBehaviour, IStoreListener {
 		}
 		else if (string.Equals (args.purchasedProduct.definition.id, "jh_noAds", StringComparison.Ordinal)) {
 			AdController.Instance ().BoughtNoAds ();
+			GameController.GetGameController ().deathMenu.NoAdsWasPurchased ();
 		}
 		
 		

@@ -24,6 +24,7 @@ public class ScrollBox3D : MonoBehaviour {
 	public void ResetScrollPos () {
 		thisTransform.position = initialPos;
 		scrollPanel.position = initialScrollPanelPos;
+		BroadcastMessage ("OnDeselected"); // the item in front when the menu closed was left selected
 	}
 
 	public void ResetScrollPosOnCharacter () {

@@ -56,7 +56,6 @@ public class EffectsTests {
 	// gamepad items at these places under one MenuControllerSupport, the first selected
 	static MenuSelectionItem[] Menu(params Vector2[] at) {
 		Host.Reset();
-		Pad.IsAttached = true;
 		MenuSelectionItem[] items = new MenuSelectionItem[at.Length];
 		Host.LoadScene(() => {
 			GameObject root = new GameObject("Menu");
@@ -75,7 +74,6 @@ public class EffectsTests {
 	[Fact]
 	public void J19_GamepadWorksTheSettingsMenu() {
 		GameController gc = Play();
-		Pad.IsAttached = true;
 		gc.OpenSettingsMenu();
 		Host.Step();
 		Assert.True(Lit("SoundOnButton"));
@@ -88,13 +86,16 @@ public class EffectsTests {
 		Assert.True(Lit("GraphicsHighButton") && !Lit("SoundOnButton"));
 		Tap(Pad.Action2);
 		Assert.Equal(MenuType.DEATH, GameController.curMenuType);
+		MenuSelectionItem first = gc.deathMenu.GetComponent<MenuControllerSupport>().firstMenuItem;
 		for (int k = 0; k < 2; k++) {
+			Assert.True(Lit(first));
 			for (int n = 0; n < 20 && !Lit("SettingsButton"); n++) {
 				Push(Vector2.down);
 			}
 			Tap(Pad.Action1);
 			Assert.Equal(MenuType.SETTINGS, GameController.curMenuType);
-			Assert.Equal(0, GameData.soundOff);
+			Tap(Pad.Action1); // the first item, lit again: sound off, then a hidden button
+			Assert.Equal(1, GameData.soundOff);
 			Tap(Pad.Action2);
 		}
 		Assert.Empty(Host.Exceptions);
@@ -135,7 +136,6 @@ public class EffectsTests {
 	[Fact]
 	public void ScrollItemScrollsWhileHeldUnsupportedItemHidesButtonFlashesUntilSelected() {
 		Host.Reset();
-		Pad.IsAttached = true;
 		RectTransform content = null;
 		Image image = null;
 		MenuSelectionItem hidden = null;

@@ -13,11 +13,25 @@ using Xunit;
 public class MenuTests {
 	GameController gc;
 
-	void Start() {
+	void Start(string prefsFile = null) {
 		Host.Reset();
+		if (prefsFile != null) {
+			Host.UsePrefsFile(prefsFile);
+		}
 		PlayScene.Build(3);
 		Host.Step();
 		gc = GameController.GetGameController();
+	}
+
+	// quits, then starts a new process over the same prefs file: the game's statics start blank
+	static void Relaunch(string prefsFile) {
+		Program.Quit();
+		Host.Reset();
+		GameData.Load();
+		Host.UsePrefsFile(prefsFile);
+		PlayScene.Build(3);
+		Host.Run(1f);
+		File.Delete(prefsFile);
 	}
 
 	static bool Click(string button) {
@@ -86,6 +100,12 @@ public class MenuTests {
 		Assert.True(Click("CharBuyButton"));
 		Assert.Contains("jh_chaos", Host.PurchaseRequests);
 		Assert.False(GameData.IsCharacterUnlocked(CharacterType.CHAOTICIAN));
+		Assert.True(Click("BackButton"));
+		Assert.True(Click("CharactersButton"));
+		Pick(box, 2, 14);
+		Assert.Equal(CharacterType.CHAOTICIAN, MenuCharacter.selectedInMenu);
+		Assert.Equal("CHAOTICIAN", Txt("CharNameText"));
+		Assert.True(Click("CharBuyButton"));
 		Pick(box, 8, 14);
 		Assert.Equal("0 / 5", Txt("TrophyCountText"));
 		Assert.Null(GameObject.Find("CharBuyButton"));
@@ -244,7 +264,8 @@ public class MenuTests {
 
 	[Fact]
 	public void J14_SettingsTurnSoundAndQualityOffAndTheSceneFollows() {
-		Start();
+		string file = Path.Combine(Path.GetTempPath(), "jh-j14-" + Guid.NewGuid() + ".prefs");
+		Start(file);
 		Assert.Equal(LightShadows.Soft, GameObject.Find("Sun").GetComponent<Light>().shadows);
 		Assert.NotEmpty(UnityEngine.Object.FindObjectsOfType<HighQualityModel>());
 		Assert.True(GameObject.Find("Mist").GetComponent<ParticleSystem>().isPlaying);
@@ -265,6 +286,8 @@ public class MenuTests {
 		Assert.Empty(UnityEngine.Object.FindObjectsOfType<HighQualityModel>());
 		Assert.False(GameObject.Find("Mist").GetComponent<ParticleSystem>().isPlaying);
 		Assert.Equal(30f, UnityEngine.Object.FindObjectOfType<RainEffect>().dropsPerSecond);
+		Relaunch(file);
+		Assert.False(GameObject.Find("Mist").GetComponent<ParticleSystem>().isPlaying);
 		Assert.Empty(Host.Exceptions);
 	}
 
@@ -310,6 +333,7 @@ public class MenuTests {
 		Host.ApprovePurchases = true;
 		Assert.True(Click("NoAdsButton"));
 		Assert.Equal(1, AdController.noAds);
+		Assert.False(Click("NoAdsButton"));
 		Assert.True(Click("PlayButton"));
 		Assert.False(Host.BannerShown);
 		int shown = Host.AdsShown.Count;
@@ -321,10 +345,7 @@ public class MenuTests {
 	[Fact]
 	public void J22_ProgressIsKeptOverARestart() {
 		string file = Path.Combine(Path.GetTempPath(), "jh-j22-" + Guid.NewGuid() + ".prefs");
-		Host.Reset();
-		Host.UsePrefsFile(file);
-		PlayScene.Build(3);
-		Host.Step();
+		Start(file);
 		Assert.NotEmpty(UnityEngine.Object.FindObjectsOfType<Tutorial>());
 		Die(60);
 		Host.Run(3f);
@@ -335,14 +356,7 @@ public class MenuTests {
 		Host.Run(1f);
 		Assert.True(Click("SettingsButton"));
 		Assert.True(Click("SoundOnButton"));
-		Program.Quit();
-
-		Host.Reset();
-		GameData.Load(); // a new process: the game's statics start blank
-		Host.UsePrefsFile(file);
-		PlayScene.Build(3);
-		Host.Run(1f);
-		File.Delete(file);
+		Relaunch(file);
 		Assert.Equal(100, GameData.GetNumCoins());
 		Assert.Equal(2, GameData.GetPlayerXPLevel());
 		Assert.True(GameData.IsCharacterUnlocked(CharacterType.ELLE));

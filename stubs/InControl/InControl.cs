@@ -1,4 +1,4 @@
-// Stand-in for the InControl input plugin (not the real InControl): one device whose controls the host sets; states are committed at each frame start.
+// Stand-in for the InControl input plugin (not the real InControl): one attached gamepad whose controls the host sets; states are committed at each frame start.
 using UnityEngine;
 
 namespace InControl {
@@ -23,7 +23,7 @@ namespace InControl {
 	}
 
 	public class InputDevice {
-		public bool IsAttached { get; set; }
+		public bool IsAttached { get; set; } = true;
 		public InputControl Action1 { get; } = new InputControl();
 		public InputControl Action2 { get; } = new InputControl();
 		public TwoAxisInputControl LeftStick { get; } = new TwoAxisInputControl();

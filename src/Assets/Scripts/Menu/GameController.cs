@@ -22,10 +22,10 @@ public class GameController : MonoBehaviour {
 
 	void Awake () {
 		gameController = this;
+		GameData.Load();
 	}
 
 	void Start () {
-		GameData.Load();
 		GameData.numSessions++;
 		GameData.SetScore(0);
 		GameData.gameState = GameState.RUNNING;
