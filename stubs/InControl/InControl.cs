@@ -23,7 +23,7 @@ namespace InControl {
 	}
 
 	public class InputDevice {
-		public bool IsAttached { get; set; } = true;
+		public bool IsAttached { get; } = true;
 		public InputControl Action1 { get; } = new InputControl();
 		public InputControl Action2 { get; } = new InputControl();
 		public TwoAxisInputControl LeftStick { get; } = new TwoAxisInputControl();
