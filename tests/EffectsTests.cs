@@ -282,6 +282,12 @@ public class EffectsTests {
 		Frames(31);
 		Assert.True(AudioListener.volume >= 1f);
 		Assert.False(image.gameObject.activeSelf);
+		FadeVolumeOut fadeOut = new GameObject("FadeOut").AddComponent<FadeVolumeOut>();
+		Host.Step();
+		Assert.Equal(1f, AudioListener.volume);
+		fadeOut.FadeVolume();
+		Frames(15);
+		Assert.Equal(0.67f, AudioListener.volume, 1);
 	}
 
 	[Fact]

@@ -109,6 +109,19 @@ public class EnemyTests {
 		InputManager.ActiveDevice.Action1.Set(0f);
 		Host.Step();
 		Assert.False(p.GetComponentInChildren<Hero>().IsAttacking());
+
+		InstantWeapon shotgun = new GameObject("Shotgun").AddComponent<InstantWeapon>();
+		shotgun.range = 3f;
+		shotgun.ammo = 12;
+		shotgun.concurrentShots = 1;
+		shotgun.spreadAngle = 60f;
+		shotgun.TriggerDown();
+		for (int i = 0; i < 12; i++) {
+			shotgun.Attack(Vector3.up * 0.5f, Vector3.forward);
+		}
+		float[] sideways = System.Array.ConvertAll(Object.FindObjectsOfType<LineFader>(), f => f.GetComponent<LineRenderer>().GetPosition(1).x - p.transform.position.x);
+		Assert.Contains(sideways, x => x < -0.1f);
+		Assert.Contains(sideways, x => x > 0.1f);
 		Assert.Empty(Host.Exceptions);
 	}
 
@@ -223,6 +236,9 @@ public class EnemyTests {
 		Fire(1f);
 		Assert.True(wall.health < 5);
 		Assert.True(r == null);
+		Obstacle low = Wall(new Vector3(8f, 0f, 0f), Piercing.None, ImpactStrength.Low);
+		Fire(1f);
+		Assert.True(low.health < 5);
 		Assert.Empty(Host.Exceptions);
 	}
 

@@ -112,6 +112,10 @@ public class WorldTests {
 		Assert.Same(log, water.FloaterAt(log.PositionAt(0).x + water.Speed(), 1f));
 		Assert.Equal(log.Length() - 1, log.IndexAt(log.PositionAt(log.Length() - 1).x));
 		Assert.Equal(Mathf.Sign(water.Speed()), Mathf.Sign(water.Force().x));
+		bool[] rightOnly = { false, false, false, false, false, false, false, false, false, true };
+		for (int i = 0; i < 8; i++) {
+			Assert.Contains(true, Water.Create(10 + i, rightOnly).Traversability());
+		}
 		Assert.Empty(Host.Exceptions);
 	}
 

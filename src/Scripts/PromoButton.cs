@@ -29,6 +29,9 @@ public class PromoButton : MonoBehaviour {
 
 	IEnumerator FetchInfo() {
 		string destUrl = destinationQueryUrl_and;
+		if(GameData.platform == Platform.AMAZON_TV) {
+			destUrl = destinationQueryUrl_amz;
+		}
 
 #if UNITY_IOS
 		destUrl = destinationQueryUrl_ios;

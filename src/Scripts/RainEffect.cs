@@ -102,7 +102,7 @@ public class RainEffect : MonoBehaviour {
 			inactiveDrops.Add(d);
 		}
 
-		for(int i = 0; i < (int)makeDrops; i++) {
+		for(int i = (int)makeDrops; i > 0; i--) {
 			Raindrop r = null;
 			if(inactiveDrops.Count > 0) {
 				r = inactiveDrops[0];

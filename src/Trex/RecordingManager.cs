@@ -197,6 +197,7 @@ public class RecordingManager : MonoBehaviour {
             shareUrl = "https://play.google.com/store/apps/details?id=com.garsarel.jurassichopper";
 #endif
         MobileNativeShare.ShareTexture2D(image, "Jurassic Hopper", "I scored " + GameData.GetTopScore() + " hops in Jurassic Hopper! Can you beat me?" + Environment.NewLine + "#JurassicHopper" + Environment.NewLine + shareUrl);
+        Destroy(image);
     }
 
 }

@@ -30,7 +30,7 @@ public class TutorialGUI : MonoBehaviour {
 			return;
 		}
 		if (sideToSide) {
-			sideToSideParam = (sideToSideParam + Time.deltaTime * sideToSideSpeed) % 360.0f;
+			sideToSideParam = (sideToSideParam + Time.deltaTime * sideToSideSpeed) % (2 * Mathf.PI);
 			transform.position = basePos + Vector3.right * (Mathf.Sin(sideToSideParam) - 0.5f) * sideToSideDist;
 		}
 		if (hideTimer > 0) {

@@ -36,8 +36,7 @@ public class Water : Liquid {
 		if (left >= water.traversability.Length / 2) {
 			water.direction = false;
 		}
-		
-		if (right < water.traversability.Length / 2) {
+		else if (right < water.traversability.Length / 2) {
 			water.direction = true;
 		}
 		else if (numSameDir >= maxSameDir) {
@@ -91,6 +90,9 @@ public class Water : Liquid {
 		
 		if (lastDir == water.direction) {
 			numSameDir++;
+		}
+		else {
+			numSameDir = 0;
 		}
 		lastDir = water.direction;
 		

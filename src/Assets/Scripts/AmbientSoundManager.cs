@@ -45,6 +45,7 @@ public class AmbientSoundManager : MonoBehaviour {
         }
         else if (nextSource != asm.currentSource)
         {
+            if (asm.nextSource != null) asm.nextSource.Pause();
             asm.nextSource = nextSource;
             asm.nextSource.volume = 0f;
             asm.nextSource.Play();

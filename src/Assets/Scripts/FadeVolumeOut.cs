@@ -8,7 +8,7 @@ public class FadeVolumeOut : MonoBehaviour {
 
 	// Use this for initialization
 	void Start () {
-		AudioListener.volume = 0;
+		AudioListener.volume = GameData.soundOff == 1 ? 0 : 1;
 	}
 	
 	// Update is called once per frame

@@ -324,9 +324,9 @@ public class Hero : MonoBehaviour {
 			return;
 		}
 		if (hovering) {
-			hoverParam += Time.deltaTime;
+			hoverParam += Time.deltaTime * hoverSpeed;
 			hoverParam %= 2 * Mathf.PI;
-			transform.localPosition = basePos + Vector3.up * hoverMagnitude * Mathf.Sin(hoverParam * hoverSpeed);
+			transform.localPosition = basePos + Vector3.up * hoverMagnitude * Mathf.Sin(hoverParam);
 		}
 		if (timeSinceAttack != primaryAttackPeriod) {
 			timeSinceAttack = Mathf.MoveTowards(timeSinceAttack, primaryAttackPeriod, Time.deltaTime);

@@ -22,9 +22,9 @@ public class HoveringCharacter : Character {
 		}
 		base.Update();
 		if (hovering) {
-			hoverParam += Time.deltaTime;
+			hoverParam += Time.deltaTime * hoverSpeed;
 			hoverParam %= 2 * Mathf.PI;
-			transform.localPosition = basePos + Vector3.up * hoverMagnitude * Mathf.Sin(hoverParam * hoverSpeed);
+			transform.localPosition = basePos + Vector3.up * hoverMagnitude * Mathf.Sin(hoverParam);
 		}
 	}
 	

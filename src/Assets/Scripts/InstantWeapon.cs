@@ -32,7 +32,7 @@ public class InstantWeapon : Weapon {
 				List<Enemy> tickDamagedEnemies = new List<Enemy>();
 				Vector3 tracerDirection;
 				if (concurrentShots == 1) {
-					tracerDirection = Quaternion.AngleAxis((Random.Range(0, 1f) + 0.5f) * spreadAngle - spreadAngle * 0.5f, Vector3.up) * direction;
+					tracerDirection = Quaternion.AngleAxis(Random.Range(0, 1f) * spreadAngle - spreadAngle * 0.5f, Vector3.up) * direction;
 				} else {
 					tracerDirection = Quaternion.AngleAxis((i + 0.5f) / concurrentShots * spreadAngle - spreadAngle * 0.5f, Vector3.up) * direction;
 				}
@@ -64,7 +64,7 @@ public class InstantWeapon : Weapon {
 						}
 						PlayFleshImpactSound();
 						if (piercing == Piercing.SOLID) {
-							tracerEnd = visualOrigin + tracerDirection * nearestHit.distance;
+							tracerEnd = visualOrigin + tracerDirection * (nearestHit.distance - visualShotOriginDiff);
 							stop = true;
 						}
 					} else {
@@ -76,7 +76,7 @@ public class InstantWeapon : Weapon {
 							}
 							if (!obstacle.CanPierce(piercing)) {
 								tracerEnd = nearestHit.point;
-								tracerEnd = visualOrigin + tracerDirection * nearestHit.distance;
+								tracerEnd = visualOrigin + tracerDirection * (nearestHit.distance - visualShotOriginDiff);
 								stop = true;
 							}
 						}

@@ -27,7 +27,7 @@ public class LevelBar : MonoBehaviour {
 	// Update is called once per frame
 	void Update () {
 		if(growXP > 0 && (Time.time - growTime) > timePerPoint) {
-			int addXP = Mathf.FloorToInt((Time.time - growTime) / timePerPoint);
+			int addXP = Mathf.Min(growXP, Mathf.FloorToInt((Time.time - growTime) / timePerPoint));
 			int xp = GameData.IsCharacterUnlocked(CharacterType.GENETICIST) ? addXP * 2 : addXP;
 			GameData.AddXP(xp);
 			growXP = growXP - addXP;

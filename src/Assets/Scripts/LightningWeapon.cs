@@ -47,7 +47,7 @@ public class LightningWeapon : Weapon {
 					}
 				}
 				Enemy enemy = nearestHit.collider.gameObject.GetComponent<Enemy>();
-				if (enemy != null) {
+				if (enemy != null && !hitEnemies.Contains(enemy)) {
 					hitEnemies.Add(enemy);
 					bool killed = enemy.Damage(damage, nearestHit.point, tracerDirection * 500f * stoppingPower, destructionEffect, true);
 					if (killed) {

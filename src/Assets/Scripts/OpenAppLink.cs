@@ -22,6 +22,7 @@ public class OpenAppLink : MonoBehaviour {
 	}
 
 	public void OpenFBUrl() {
+		leftApp = false;
 		StartCoroutine(OpenFacebookPage());
 		gotPressed = true;
 	}

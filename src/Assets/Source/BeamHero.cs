@@ -52,7 +52,7 @@ public class BeamHero : Hero {
 								numHits++;
 							}
 							if(primaryAttackPiercing == Piercing.None || primaryAttackPiercing == Piercing.Flesh){
-								beamEnd = beamStart + beamDir * closestHit.distance;
+								beamEnd = beamStart + beamDir * (closestHit.distance - distAlongDir);
 								done = true;
 							}
 						}else if(turret != null && !damaged.Contains(turret.gameObject)){
@@ -64,7 +64,7 @@ public class BeamHero : Hero {
 								numHits++;
 							}
 							if(primaryAttackPiercing == Piercing.None){
-								beamEnd = beamStart + beamDir * closestHit.distance;
+								beamEnd = beamStart + beamDir * (closestHit.distance - distAlongDir);
 								done = true;
 							}
 						}else{
@@ -73,7 +73,7 @@ public class BeamHero : Hero {
 								obstacle.Hit(primaryAttackDamage, primaryAttackImpactStrength);
 								if(!obstacle.CanPierce(primaryAttackPiercing)){
 									beamEnd = closestHit.point;
-									beamEnd = beamStart + beamDir * closestHit.distance;
+									beamEnd = beamStart + beamDir * (closestHit.distance - distAlongDir);
 									done = true;
 								}
 							}

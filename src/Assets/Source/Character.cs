@@ -224,8 +224,8 @@ public class Character : MonoBehaviour {
 	protected void AdvancePowerupEffects(float t)
 	{
 		shieldOscParam += t* shieldOscSpeed;
-		if(shieldOscParam > 360.0f){
-			shieldOscParam -= 360.0f;
+		if(shieldOscParam > 2 * Mathf.PI){
+			shieldOscParam -= 2 * Mathf.PI;
 		}
 		foreach(TrailRenderer trail in shieldTrails){
 			trail.transform.RotateAround(transform.position, Vector3.up, t * shieldRotSpeed);

@@ -77,7 +77,7 @@ public class CoinText : MonoBehaviour {
 
         frameTime = soundTime = Time.time;
 
-        period = getCoinTime/getCoins;
+        period = (float)getCoinTime/getCoins;
         increment = getCoins/(getCoinTime * 60);
         
         if (increment <= 0)

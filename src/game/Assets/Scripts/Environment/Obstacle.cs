@@ -41,17 +41,17 @@ public class Obstacle : MonoBehaviour {
 	public bool DoesImpactDamage(ImpactStrength strength) {
 		switch(strength) {
 			case ImpactStrength.Low :
-				if(minimumImpact == ImpactStrength.None) {
+				if(minimumImpact == ImpactStrength.None || minimumImpact == ImpactStrength.Low) {
 					return true;
 				}
 				break;
 			case ImpactStrength.Medium :
-				if(minimumImpact == ImpactStrength.None || minimumImpact == ImpactStrength.Medium) {
+				if(minimumImpact == ImpactStrength.None || minimumImpact == ImpactStrength.Low || minimumImpact == ImpactStrength.Medium) {
 					return true;
 				}
 				break;
 			case ImpactStrength.High :
-				if(minimumImpact == ImpactStrength.None || minimumImpact == ImpactStrength.Medium || minimumImpact == ImpactStrength.High) {
+				if(minimumImpact == ImpactStrength.None || minimumImpact == ImpactStrength.Low || minimumImpact == ImpactStrength.Medium || minimumImpact == ImpactStrength.High) {
 					return true;
 				}
 				break;

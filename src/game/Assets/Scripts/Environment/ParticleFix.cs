@@ -31,7 +31,7 @@ public class ParticleFix : MonoBehaviour {
 
 	public void Stop(bool withChildren = true) {
 		if(GetComponent<ParticleSystem>() != null){
-			GetComponent<ParticleSystem>().Stop();
+			GetComponent<ParticleSystem>().Stop(withChildren);
 		}
 	}
 
