@@ -55,7 +55,7 @@ public class LightningWeapon : Weapon {
 					}
 					PlayFleshImpactSound();
 					tracerEnd = nearestHit.point;
-					numDamagedEnemies += expand2(tracerEnd, hitEnemies, layerMask);
+					numDamagedEnemies += expandArea(tracerEnd, hitEnemies, layerMask);
 				}
 				hitsList.Remove(nearestHit);
 			}
@@ -103,7 +103,7 @@ public class LightningWeapon : Weapon {
 		return 0;
 	}
 	
-	private int expand2(Vector3 origin, List<Enemy> hitEnemies, int layerMask) {
+	private int expandArea(Vector3 origin, List<Enemy> hitEnemies, int layerMask) {
 		int killedEnemies = 0;
 		Collider[] colliders;
 		List<Collider> collidersList = new List<Collider>();

@@ -10,7 +10,7 @@ public class OpenAppLink : MonoBehaviour {
 	private string andAppUrl = "market://details?id=com.garsarel.jurassichopper";
 	private string amzAppUrl = "http://www.amazon.com/gp/mas/dl/android?p=YOUR_PACKAGE_NAME";
 	private string fbId = "YOUR_FACEBOOK_PAGE_ID";
-	private string twiterUrl = "";
+	private string twitterUrl = "";
 	private string youtubeUrl = "";
 
 	// Use this for initialization
@@ -48,7 +48,7 @@ public class OpenAppLink : MonoBehaviour {
 	}
 
 	public void OpenTwitterUrl() {
-		Application.OpenURL(twiterUrl);
+		Application.OpenURL(twitterUrl);
 	}
 
 	public void OpenYoutubeUrl() {

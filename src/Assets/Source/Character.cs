@@ -194,8 +194,8 @@ public class Character : MonoBehaviour {
 				}
 			}
 		}
-		foreach(AudioSource sauce in GetComponentsInChildren<AudioSource>()){
-			sauce.enabled = false;
+		foreach(AudioSource source in GetComponentsInChildren<AudioSource>()){
+			source.enabled = false;
 		}
 	}
 	

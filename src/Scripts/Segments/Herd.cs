@@ -84,10 +84,10 @@ public class Herd : Slice {
 
         while(true){
             bool offScreen = false;
-            foreach(Herder chod in thingsToMove){
-                chod.transform.position += chod.transform.forward * speed * time;
+            foreach(Herder herder in thingsToMove){
+                herder.transform.position += herder.transform.forward * speed * time;
 
-                if(chod.transform.position.x < -5 || chod.transform.position.x > 15)
+                if(herder.transform.position.x < -5 || herder.transform.position.x > 15)
                     offScreen = true;
             }
 

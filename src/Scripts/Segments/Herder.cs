@@ -17,12 +17,12 @@ public class Herder : Obstacle {
     public AudioClip thudAudio;
 
     void OnTriggerEnter(Collider other) {
-        MainPlayer pLevel = other.GetComponent<MainPlayer>();
-        if (pLevel != null){
+        MainPlayer player = other.GetComponent<MainPlayer>();
+        if (player != null){
             if(doesSquash){
-                pLevel.Squash();
+                player.Squash();
             } else {
-                pLevel.Damage(1);
+                player.Damage(1);
             }
             if(thudAudio != null)
             {
@@ -31,9 +31,9 @@ public class Herder : Obstacle {
             return;
         }
 
-        Enemy eLevel = other.GetComponent<Enemy>();
-        if (eLevel != null){
-            eLevel.Damage(999, transform.position, Vector3.zero);
+        Enemy enemy = other.GetComponent<Enemy>();
+        if (enemy != null){
+            enemy.Damage(999, transform.position, Vector3.zero);
             if(thudAudio != null)
             {
                 GetComponent<AudioSource>().PlayOneShot(thudAudio);
@@ -41,10 +41,10 @@ public class Herder : Obstacle {
             return;
         }
 
-        Obstacle oLevel = other.GetComponent<Obstacle>();
-        if (oLevel != null){
-            oLevel.Hit(999, ImpactStrength.High);
-            if(thudAudio != null && !(oLevel is ShakeObstacle))
+        Obstacle obstacle = other.GetComponent<Obstacle>();
+        if (obstacle != null){
+            obstacle.Hit(999, ImpactStrength.High);
+            if(thudAudio != null && !(obstacle is ShakeObstacle))
             {
                 GetComponent<AudioSource>().PlayOneShot(thudAudio);
             }

@@ -72,10 +72,10 @@ public class Weapon : MonoBehaviour {
 	}
 	
 	public bool Attack(Vector3 offset, Vector3 direction) {
-		bool hit = false;
+		bool spent = false;
 		
 		if (!triggerDown) {
-			return hit;
+			return spent;
 		}
 		
 		Vector3 visualOrigin, shotOrigin;
@@ -90,7 +90,7 @@ public class Weapon : MonoBehaviour {
 		}
 		
 		if (timeSinceAttack >= period) {
-			hit = attack(
+			spent = attack(
 				visualOrigin,
 				shotOrigin,
 				direction
@@ -98,7 +98,7 @@ public class Weapon : MonoBehaviour {
 			timeSinceAttack = 0;
 		}
 		
-		return hit;
+		return spent;
 	}
 	
 	

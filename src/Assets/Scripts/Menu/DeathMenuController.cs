@@ -60,7 +60,7 @@ public class DeathMenuController : MonoBehaviour {
 
     CharacterType activeChar;
 
-    private bool isShowingTImer = false;
+    private bool isShowingTimer = false;
 
     private enum SignInAction {
         NONE,
@@ -145,7 +145,7 @@ public class DeathMenuController : MonoBehaviour {
 
         sharingIsOpen = false;
 
-        isShowingTImer = false;
+        isShowingTimer = false;
        
         if (lastMenuType == MenuType.MAIN)
         {
@@ -154,7 +154,7 @@ public class DeathMenuController : MonoBehaviour {
             xpBarAnim.Play("XPBarIn");
             StartCoroutine(DoXPLeveling());
 
-            isShowingTImer = false;
+            isShowingTimer = false;
 
             bottomButtonsAnim.Play();
             offerL.gameObject.SetActive(false);
@@ -240,7 +240,7 @@ public class DeathMenuController : MonoBehaviour {
 
     private void ShowLootBoxTimer()
     {
-        isShowingTImer = true;
+        isShowingTimer = true;
         offerR.gameObject.SetActive(true);
         lootBoxButton.SetActive(false);
         offerRText.text = "FREE" + System.Environment.NewLine + "LOOT" + System.Environment.NewLine + "IN" + System.Environment.NewLine + rewardTimer.GetTimeLeftString();
@@ -381,7 +381,7 @@ public class DeathMenuController : MonoBehaviour {
     }
 
     void OnEnable() {
-        if (isShowingTImer) {
+        if (isShowingTimer) {
             if (rewardTimer.GetTimeLeftString() == "END") {
                 lootBoxButton.SetActive(true);
                 offerRText.text = "FREE" + System.Environment.NewLine + "LOOT";
@@ -396,7 +396,7 @@ public class DeathMenuController : MonoBehaviour {
     }
 
     void OnApplicationPause(bool pauseStatus) {
-        if (!pauseStatus && isShowingTImer) {
+        if (!pauseStatus && isShowingTimer) {
             if (rewardTimer.GetTimeLeftString() == "END") {
                 lootBoxButton.SetActive(true);
                 offerRText.text = "FREE" + System.Environment.NewLine + "LOOT";

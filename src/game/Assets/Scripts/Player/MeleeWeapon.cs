@@ -24,7 +24,7 @@ public class MeleeWeapon : Weapon {
 
 	protected override bool attack(Vector3 visualOrigin, Vector3 shotOrigin, Vector3 direction) {
 		if(ammo > 0f) {
-			List<Enemy> hitAlreadies = new List<Enemy>();
+			List<Enemy> hitEnemies = new List<Enemy>();
 			RaycastHit[] hits;
 			List<RaycastHit> sortedHits = new List<RaycastHit>();
 			int layerMask = 1 << 9;
@@ -40,8 +40,8 @@ public class MeleeWeapon : Weapon {
 					}
 				}
 				Enemy enemy = nearest.collider.gameObject.GetComponent<Enemy>();
-				if(enemy != null && !hitAlreadies.Contains(enemy)) {
-					hitAlreadies.Add(enemy);
+				if(enemy != null && !hitEnemies.Contains(enemy)) {
+					hitEnemies.Add(enemy);
 					bool killed = enemy.Damage(damage, nearest.point, direction*500f * stoppingPower, destructionEffect, true);
 					if(killed) {
 					    IncrementKills();
