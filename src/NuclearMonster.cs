@@ -130,8 +130,6 @@ public class NuclearMonster : Enemy
 
 	void Grab()
 	{
-		Vector3 toPlayer = transform.forward;
-		
 		isAttacking = false;
 	
 		RaycastHit targetHit;
@@ -167,7 +165,7 @@ public class NuclearMonster : Enemy
 		Vector3 toPlayer = transform.forward;
 		if(mouthTransform != null && spitProjectile != null)
 		{
-			GameObject p = Instantiate(spitProjectile) as GameObject;
+			GameObject p = Instantiate(spitProjectile);
 			EnemyProjectile e = p.GetComponent<EnemyProjectile>();
 			e.Init(mouthTransform.position, toPlayer);
 			

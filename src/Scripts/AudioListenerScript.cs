@@ -11,7 +11,6 @@ public class AudioListenerScript : MonoBehaviour {
 	
 	// Update is called once per frame
 	void Update () {
-		Vector3 tempTransform = new Vector3(follow.position.x,thisTransform.position.y,thisTransform.position.z);
-		thisTransform.position = tempTransform;
+		thisTransform.position = new Vector3(follow.position.x,thisTransform.position.y,thisTransform.position.z);
 	}
 }

@@ -11,7 +11,7 @@ public class ProjectileHero : Hero {
 	protected override void primaryAttack(Vector3 shotOrigin, Vector3 direction) {
 		Debug.Log("primary");
 		if(primaryAttackEffect != null) {
-			GameObject p = Instantiate(primaryAttackEffect, transform.position, transform.rotation) as GameObject;
+			GameObject p = Instantiate(primaryAttackEffect, transform.position, transform.rotation);
 			Projectile proj = p.GetComponent<Projectile>();
 			if(proj != null) {
 				Vector3 origin = PrimaryAttackTransform().position;

@@ -17,7 +17,7 @@ public class RainEffect : MonoBehaviour {
 		public float alpha;
 
 		public Raindrop(GameObject prefab) {
-			go = Instantiate(prefab) as GameObject;
+			go = Instantiate(prefab);
 			lr = go.GetComponent<LineRenderer>();
 			lr.SetVertexCount(2);
 		}

@@ -17,7 +17,7 @@ public class Raptor : Enemy
         GameObject raptorObject = PrefabFactory.Instance.CreateRaptor();
         Raptor raptor = raptorObject.GetComponent<Raptor>();
         
-        raptor.transform.position = new Vector3(x, slice.SurfaceHeight(), (float) slice.Index());
+        raptor.transform.position = new Vector3(x, slice.SurfaceHeight(), slice.Index());
 		raptor.groundPosition = raptor.transform.position;
 		raptor.groundTarget = raptor.groundPosition;
         raptor.slice = slice;
@@ -120,8 +120,6 @@ public class Raptor : Enemy
 
 	private void Bite()
 	{
-		Vector3 fwd = this.transform.forward;
-		
 		isAttacking = false;
 		
 		// Shoot a ray out to see if anything is there!

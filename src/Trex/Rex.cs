@@ -191,8 +191,6 @@ public class Rex : Enemy
 	
 	private void Bite()
 	{
-		Vector3 fwd = this.transform.forward;
-		
 		isAttacking = false;
 		movementCoolDownRemaining = 2f;
 		movementCoolingDown = true;

@@ -108,7 +108,7 @@ public class Gunner : Enemy
         Vector3 shootVector = transform.forward;
         if (muzzleTransform != null && bulletProjectile != null)
         {
-            GameObject go = Instantiate(bulletProjectile) as GameObject;
+            GameObject go = Instantiate(bulletProjectile);
             EnemyProjectile proj = go.GetComponent<EnemyProjectile>();
 
             proj.Init(muzzleTransform.position, shootVector);

@@ -75,7 +75,6 @@ public class InstantWeapon : Weapon {
 								Instantiate(hitObject, visualOrigin + tracerDirection * (nearestHit.distance - visualShotOriginDiff), Quaternion.LookRotation(tracerDirection));
 							}
 							if (!obstacle.CanPierce(piercing)) {
-								tracerEnd = nearestHit.point;
 								tracerEnd = visualOrigin + tracerDirection * (nearestHit.distance - visualShotOriginDiff);
 								stop = true;
 							}

@@ -55,7 +55,7 @@ public class LevelBar : MonoBehaviour {
 			growTime = Time.time;
 		}
 
-		image.rectTransform.localScale = new Vector3(GameData.GetXPNeeded() == 0 ? 0 : ((float)GameData.GetXPNeeded() - (float)GameData.GetXPRemaining()) / (float)GameData.GetXPNeeded(), 1.0f, 1.0f);  
+		image.rectTransform.localScale = new Vector3(GameData.GetXPNeeded() == 0 ? 0 : (GameData.GetXPNeeded() - GameData.GetXPRemaining()) / (float)GameData.GetXPNeeded(), 1.0f, 1.0f);  
 	}
 
 	public void GrowXPBar(int addXP, Text xpText) {

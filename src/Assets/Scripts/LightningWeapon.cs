@@ -20,8 +20,6 @@ public class LightningWeapon : Weapon {
 	
 	protected override bool attack(Vector3 visualOrigin, Vector3 shotOrigin, Vector3 direction) {
 		
-		float visualShotOriginDiff = Vector3.Project(visualOrigin - shotOrigin, direction).magnitude;
-		
 		int numDamagedEnemies = 0;
 		if (ammo > 0) {
 			SoundsManager.PlaySound(shootSoundType, 1f);

@@ -14,7 +14,7 @@ public class BeamHero : Hero {
 	{
 		Debug.Log("primary");
 		if(primaryAttackEffect != null){
-			GameObject effectObj = Instantiate(primaryAttackEffect, transform.position, transform.rotation) as GameObject;
+			GameObject effectObj = Instantiate(primaryAttackEffect, transform.position, transform.rotation);
 			if(effectObj != null){
 				Beam beam = effectObj.GetComponent<Beam>();
 				if(beam != null){
@@ -72,7 +72,6 @@ public class BeamHero : Hero {
 							if(obstacle != null){
 								obstacle.Hit(primaryAttackDamage, primaryAttackImpactStrength);
 								if(!obstacle.CanPierce(primaryAttackPiercing)){
-									beamEnd = closestHit.point;
 									beamEnd = beamStart + beamDir * (closestHit.distance - distAlongDir);
 									done = true;
 								}

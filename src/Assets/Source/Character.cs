@@ -183,7 +183,7 @@ public class Character : MonoBehaviour {
 		if(gibs.Length > 0 && gibOrigin != null){
 			for(int i = 0; i < gibs.Length; i++){
 				for(int j = 0; j < numEachGib; j++){
-					GameObject gibFab = Instantiate(gibs[i], gibOrigin.position, randomlyRotateGibs ? UnityEngine.Random.rotation : gibOrigin.rotation) as GameObject;
+					GameObject gibFab = Instantiate(gibs[i], gibOrigin.position, randomlyRotateGibs ? UnityEngine.Random.rotation : gibOrigin.rotation);
 					if(parentGibsToCharacter){
 						gibFab.transform.parent = transform;
 					}

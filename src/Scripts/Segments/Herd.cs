@@ -93,7 +93,7 @@ public class Herd : Slice {
 
             if(offScreen) break;
 
-            GameObject newHerder = (GameObject)Instantiate(herderPrefab[dinoSelect]);
+            GameObject newHerder = Instantiate(herderPrefab[dinoSelect]);
             Herder herderScript = newHerder.GetComponent<Herder>();
             herderScript.Init(new Vector3(
                 (direction) ? 15 : -5,
@@ -120,7 +120,7 @@ public class Herd : Slice {
             if(Time.time >= nextHerderTime){
                 if(herderPrefab != null)
                 {
-                    GameObject newHerder = (GameObject)Instantiate(herderPrefab[dinoSelect]);
+                    GameObject newHerder = Instantiate(herderPrefab[dinoSelect]);
                     Herder herderScript = newHerder.GetComponent<Herder>();
                     herderScript.Init(new Vector3(
                         (direction) ? 15 : -5,

@@ -28,11 +28,6 @@ public class Weapon : MonoBehaviour {
 	
 	public AudioClip fleshImpactSound;
 	
-	
-	public Weapon()
-	{
-	}
-
 	public void StartHolding(MainPlayer p) {
 		if (playerWeaponObject != null) {
 			GameObject model = Instantiate(playerWeaponObject, p.transform.position, p.transform.rotation) as GameObject;

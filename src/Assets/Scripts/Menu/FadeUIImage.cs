@@ -39,9 +39,7 @@ public class FadeUIImage : MonoBehaviour {
             } else {
                 a = 1 - (Time.time - fadeTime)/time;
             }
-            Color newA = new Color(image.color.r, image.color.g, image.color.b, a);
-
-            image.color = newA;
+            image.color = new Color(image.color.r, image.color.g, image.color.b, a);
             if (a < 0 && !isFadeIn) {
                 image.gameObject.SetActive(false);
                 fadeTime = -1;

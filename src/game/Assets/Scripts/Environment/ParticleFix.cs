@@ -43,7 +43,7 @@ public class ParticleFix : MonoBehaviour {
 
 	public void SetEmission(int emission) {
 		if(GetComponent<ParticleSystem>() != null){
-			GetComponent<ParticleSystem>().emissionRate = (float)emission;
+			GetComponent<ParticleSystem>().emissionRate = emission;
 		}
 	}
 
