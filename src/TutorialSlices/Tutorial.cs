@@ -118,7 +118,7 @@ public class Tutorial : Slice {
 		tCol.transform.position += Vector3.forward * index;
 		tCol.Color();
 		
-		tCol.createFenceObstacle(centerPathX + 1, secondPathX, 0);
+		tCol.createFenceObstacle(centerPathX + 1, 4, 0);
 		
 		for (int x = (centerPathX + 2); x > centerPathX; x--) {
 			tCol.createFenceObstacle(x, 0, 0);
@@ -145,12 +145,12 @@ public class Tutorial : Slice {
 		tCol.transform.position += Vector3.forward * index;
 		tCol.Color();
 		
-		tCol.createSpecialObstacle(centerPathX + 1, centerPathX - 2, 0, false, false);
+		tCol.createSpecialObstacle(centerPathX + 1, 3, 0, false, false);
 		Enemy zombie = tCol.AddZombie(centerPathX + 2);
 		if (zombie != null) {
 			zombie.MakeTutorialEnemy();
 		}
-		tCol.createSpecialObstacle(centerPathX + 3, centerPathX - 2, 0, false, false);
+		tCol.createSpecialObstacle(centerPathX + 3, 3, 0, false, false);
 		
 		tCol.createFenceObstacle(secondPathX - 1, 0, 1);
 		tCol.createFenceObstacle(centerPathX, 0, 1);
@@ -177,7 +177,7 @@ public class Tutorial : Slice {
 			tCol.createFenceObstacle(i, 0, 0);
 		}
 		
-		tCol.createFenceObstacle(firstPathX + 1, centerPathX - 2, 0);
+		tCol.createFenceObstacle(firstPathX + 1, 3, 0);
 		
 		tCol.createFenceObstacle(firstPathX - 1, 1, 0);
 		tCol.createFenceObstacle(centerPathX - 1, 0, 1);
@@ -228,7 +228,7 @@ public class Tutorial : Slice {
 		tCol.createFenceObstacle(firstPathX + 1, 0, 1);
 		tCol.traversability[firstPathX] = true;
 
-		tCol.createFenceObstacle(firstPathX - 1, centerPathX - 3, 0);
+		tCol.createFenceObstacle(firstPathX - 1, 2, 0);
 		
 		for (int i = centerPathX; i < firstPathX - 1; i++) {
 			tCol.createFenceObstacle(i, 0, 0);
@@ -261,7 +261,7 @@ public class Tutorial : Slice {
 		tCol.createFenceObstacle(firstPathX + 1, 0, 1);
 		tCol.traversability[firstPathX] = true;
 		
-		tCol.createFenceObstacle(firstPathX - 1, secondPathX, 0);
+		tCol.createFenceObstacle(firstPathX - 1, 4, 0);
 		
 		for (int i = secondPathX; i < firstPathX; i++) {
 			tCol.createFenceObstacle(i, 0, 0);
@@ -271,7 +271,7 @@ public class Tutorial : Slice {
 
 		tCol.traversability[secondPathX] = true;
 		
-		tCol.createSpecialObstacle(centerPathX - 3, centerPathX - 3, 0, false, false);
+		tCol.createSpecialObstacle(centerPathX - 3, 2, 0, false, false);
 		
 		for (int i = (centerPathX - 3); i >= centerPathX - 5; i--) {
 			tCol.createObstacle(i, 0, 0, -1);
@@ -306,7 +306,7 @@ public class Tutorial : Slice {
 		trigger.transform.position = new Vector3(centerPathX, tCol.SurfaceHeight(), index);
 		trigger.transform.parent = tCol.transform;
 		
-		tCol.createSpecialObstacle(secondPathX - 1, centerPathX - 3, 0, false, false);
+		tCol.createSpecialObstacle(secondPathX - 1, 2, 0, false, false);
 		Enemy zombie2 = tCol.AddZombie(centerPathX - 3);
 		if (zombie2 != null) {
 			zombie2.MakeTutorialEnemy();
@@ -335,19 +335,19 @@ public class Tutorial : Slice {
 		tCol.transform.position += Vector3.forward * index;
 		tCol.Color();
 		
-		tCol.createFenceObstacle(firstPathX + 1, secondPathX, 0);
+		tCol.createFenceObstacle(firstPathX + 1, 4, 0);
 		
 		for (int i = firstPathX - 1; i < firstPathX; i++) {
 			tCol.createFenceObstacle(i, 0, 0);
 		}
 		
-		tCol.createSpecialObstacle(firstPathX, centerPathX - 3, 0, false, false);
+		tCol.createSpecialObstacle(firstPathX, 2, 0, false, false);
 		
 		tCol.createFenceObstacle(centerPathX, 2, 0);
 		tCol.createFenceObstacle(secondPathX - 1, 0, 1);
 		
 		tCol.traversability[secondPathX] = true;
-		tCol.createSpecialObstacle(centerPathX - 3, centerPathX - 2, 0, false, false);
+		tCol.createSpecialObstacle(centerPathX - 3, 3, 0, false, false);
 		
 		tCol.makeInterior(Random.Range(minObstacles, maxObstacles + 1), false, false);
 		
