@@ -27,7 +27,7 @@ public static class GameData {
 	static int[] characterTrophiesNeeded = new int[]{ 0, 0, 0, 0, 0, 0, 0, 0, 5, 5, 0, 0, 0, 0 };
 	// trophies that double each weapon's ammo (by UpgradeItemType)
 	static int[] weaponTrophiesNeeded = new int[]{ 3, 3, 5, 5, 5 };
-	const int maxPickupLevel = 4;
+	public const int maxPickupLevel = 4;
 
 	static int numCoins;
 	static int xp;

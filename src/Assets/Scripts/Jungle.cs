@@ -81,7 +81,7 @@ public class Jungle : Slice {
 			spacesSincePoisonPlant = 0;
 			spacesSinceDino += 1;
 		} else {
-			if (spacesSinceDino >= (index < 50 ? 4 : 2) && freeIndex != -1) {
+			if (spacesSinceDino >= (index < 50 ? 4 : minDinoSpacing) && freeIndex != -1) {
 				if (rainy || Random.Range(0, 3) == 0) {
 					Dilophosaurus.Create(jungle, freeIndex);
 				} else {

@@ -56,7 +56,7 @@ public class MenuItemTimed : MonoBehaviour {
 	private void UpdateGUI() {
 		int upLevel = GameData.GetPickupLevel(type);
 		
-		if(upLevel < 4) {
+		if(upLevel < GameData.maxPickupLevel) {
 			buyButton.SetActive(true);
 			priceObj.text = string.Empty + prices[upLevel];
 		}
@@ -64,7 +64,7 @@ public class MenuItemTimed : MonoBehaviour {
 			buyButton.SetActive(false);
 		}
 		
-		upgradeBarFill.sizeDelta = new Vector2(upBarWidth / 4 * upLevel, upgradeBarFill.sizeDelta.y);
+		upgradeBarFill.sizeDelta = new Vector2(upBarWidth / GameData.maxPickupLevel * upLevel, upgradeBarFill.sizeDelta.y);
 	}
 
 	void OnDeselected() {
