@@ -72,7 +72,7 @@ public class EffectsTests {
 	}
 
 	[Fact]
-	public void J19_GamepadWorksTheSettingsMenu() {
+	public void GamepadWorksTheSettingsMenu() {
 		GameController gc = Play();
 		gc.OpenSettingsMenu();
 		Host.Step();
@@ -171,7 +171,7 @@ public class EffectsTests {
 	}
 
 	[Fact]
-	public void J20_RainTriggersSetWeatherAndSoundscapesCrossfade() {
+	public void RainTriggersSetWeatherAndSoundscapesCrossfade() {
 		Play();
 		AmbientSoundManager asm = Object.FindObjectOfType<AmbientSoundManager>();
 		RainEffect rain = Object.FindObjectOfType<RainEffect>();
@@ -291,7 +291,7 @@ public class EffectsTests {
 	}
 
 	[Fact]
-	public void J21_DeathZoomsTheCameraRoofsFadeNearThePlayerAndBoltsFade() {
+	public void DeathZoomsTheCameraRoofsFadeNearThePlayerAndBoltsFade() {
 		Play();
 		Camera cam = Camera.main;
 		float size = cam.orthographicSize;

@@ -65,7 +65,7 @@ public class EnemyTests {
 	}
 
 	[Fact]
-	public void J6_RaptorChasesAndBitesDilophosaurusSpits() {
+	public void RaptorChasesAndBitesDilophosaurusSpits() {
 		Start();
 		Raptor r = Raptor.Create(Row(0), 2);
 		Dilophosaurus d = Dilophosaurus.Create(Row(0), 9);
@@ -81,7 +81,7 @@ public class EnemyTests {
 	}
 
 	[Fact]
-	public void J7_BeamAndProjectileHeroesKillRaptorsIntoGibsAndTheRifleIsSpent() {
+	public void BeamAndProjectileHeroesKillRaptorsIntoGibsAndTheRifleIsSpent() {
 		Start();
 		Raptor r = HeldRaptorAhead();
 		Gibs body = r.GetComponentInChildren<Gibs>();

@@ -56,7 +56,7 @@ public class MenuTests {
 	}
 
 	[Fact]
-	public void J9_DeathMenuGrowsXPLevelsUpAndOffers() {
+	public void DeathMenuGrowsXPLevelsUpAndOffers() {
 		Start();
 		Die(60);
 		Assert.Equal("+60 XP", gc.deathMenu.xpHopScoreText.text);
@@ -83,7 +83,7 @@ public class MenuTests {
 	}
 
 	[Fact]
-	public void J10_CharacterMenuPicksLocksAndPlays() {
+	public void CharacterMenuPicksLocksAndPlays() {
 		Start();
 		Die(0);
 		Assert.True(Click("CharactersButton"));
@@ -128,7 +128,7 @@ public class MenuTests {
 	}
 
 	[Fact]
-	public void J11_UpgradesBuyWithCoinsOnlyAbovePriceAndStopAtFour() {
+	public void UpgradesBuyWithCoinsOnlyAbovePriceAndStopAtFour() {
 		Start();
 		gc.OpenWeaponsMenu();
 		Host.Step();
@@ -183,7 +183,7 @@ public class MenuTests {
 	}
 
 	[Fact]
-	public void J12_LootBoxGivesCoinsOrTrophyAndCloses() {
+	public void LootBoxGivesCoinsOrTrophyAndCloses() {
 		Start();
 		int coinBoxes = 0, trophies = 0;
 		for (int n = 0; n < 30 && (coinBoxes == 0 || trophies == 0); n++) {
@@ -230,7 +230,7 @@ public class MenuTests {
 	}
 
 	[Fact]
-	public void J13_CoinsMenuNamesItemsAndCounterCountsUp() {
+	public void CoinsMenuNamesItemsAndCounterCountsUp() {
 		Start();
 		gc.OpenCoinsMenu();
 		Host.Step();
@@ -263,7 +263,7 @@ public class MenuTests {
 	}
 
 	[Fact]
-	public void J14_SettingsTurnSoundAndQualityOffAndTheSceneFollows() {
+	public void SettingsTurnSoundAndQualityOffAndTheSceneFollows() {
 		string file = Path.Combine(Path.GetTempPath(), "jh-j14-" + Guid.NewGuid() + ".prefs");
 		Start(file);
 		Assert.Equal(LightShadows.Soft, GameObject.Find("Sun").GetComponent<Light>().shadows);
@@ -292,7 +292,7 @@ public class MenuTests {
 	}
 
 	[Fact]
-	public void J16_PurchasesStayUnpaidUntilTheStoreApproves() {
+	public void PurchasesStayUnpaidUntilTheStoreApproves() {
 		Start();
 		Die(0);
 		Assert.True(Click("CharactersButton"));
@@ -321,7 +321,7 @@ public class MenuTests {
 	}
 
 	[Fact]
-	public void J17_AdsBootBannerVideoAndRewardUntilNoAds() {
+	public void AdsBootBannerVideoAndRewardUntilNoAds() {
 		Start();
 		Assert.Equal(new[] { "INTERSTITIAL bootup" }, Host.AdsShown);
 		Assert.True(Host.BannerShown);
@@ -343,7 +343,7 @@ public class MenuTests {
 	}
 
 	[Fact]
-	public void J22_ProgressIsKeptOverARestart() {
+	public void ProgressIsKeptOverARestart() {
 		string file = Path.Combine(Path.GetTempPath(), "jh-j22-" + Guid.NewGuid() + ".prefs");
 		Start(file);
 		Assert.NotEmpty(UnityEngine.Object.FindObjectsOfType<Tutorial>());
@@ -382,7 +382,7 @@ public class MenuTests {
 	}
 
 	[Fact]
-	public void J18_ShareAndLinksOpen() {
+	public void ShareAndLinksOpen() {
 		Start();
 		Die(7);
 		Click("SharingButton");

@@ -78,7 +78,7 @@ public class PlayerTests {
 	}
 
 	[Fact]
-	public void J1_StartScreenOpensAndFirstHopDismissesIt() {
+	public void StartScreenOpensAndFirstHopDismissesIt() {
 		Start();
 		Assert.Equal(MenuType.MAIN, GameController.curMenuType);
 		Assert.True(gc.startMenu.gameObject.activeSelf);
@@ -99,7 +99,7 @@ public class PlayerTests {
 	}
 
 	[Fact]
-	public void J3_HopsScoreFurthestRowHintsShowAndCameraFollows() {
+	public void HopsScoreFurthestRowHintsShowAndCameraFollows() {
 		Start();
 		TutorialController tc = Object.FindObjectOfType<TutorialController>();
 		Assert.Equal(new Vector3(5, 0, 0), Cell());
@@ -129,7 +129,7 @@ public class PlayerTests {
 	}
 
 	[Fact]
-	public void J8_DamageLowersHeartsThenDeathCrumblesAndOpensDeathMenu() {
+	public void DamageLowersHeartsThenDeathCrumblesAndOpensDeathMenu() {
 		Start();
 		HeartScript hearts = Object.FindObjectOfType<HeartScript>();
 		Host.Step();
@@ -153,7 +153,7 @@ public class PlayerTests {
 	}
 
 	[Fact]
-	public void J15_PauseStopsTheWorldAndCountdownResumes() {
+	public void PauseStopsTheWorldAndCountdownResumes() {
 		Start();
 		Assert.True(Program.Click("PauseButton"));
 		Assert.Equal(GameState.PAUSED, GameData.gameState);
@@ -174,7 +174,7 @@ public class PlayerTests {
 	}
 
 	[Fact]
-	public void J4_HopOntoALogRidesItAndLeavingTheFieldKills() {
+	public void HopOntoALogRidesItAndLeavingTheFieldKills() {
 		Start(3, false);
 		Slice water = StandBeforeStream((w, x) => x > 0 && x < 9 && w.FloaterAt(x, 0.2f) != null && w.FloaterAt(x, 0.6f) != null);
 		Hop(Vector2.up);
@@ -201,7 +201,7 @@ public class PlayerTests {
 	}
 
 	[Fact]
-	public void J5_HerderDamagesSquashingHerderCarAndPoisonPlantKill() {
+	public void HerderDamagesSquashingHerderCarAndPoisonPlantKill() {
 		Start();
 		Volume<Herder>(p.transform.position);
 		Host.Step();

@@ -35,7 +35,7 @@ public class WorldTests {
 	}
 
 	[Fact]
-	public void J2_MapScrollsThroughEveryZoneKeepingAPath() {
+	public void MapScrollsThroughEveryZoneKeepingAPath() {
 		MapGenerator map = Scene();
 		map.StartMap();
 		Assert.IsType<Clearing>(map.SliceAtIndex(0));
