@@ -322,11 +322,11 @@ public class DeathMenuController : MonoBehaviour {
         numVidWatched++;
         string gameAnalytic = "watchedVidAd";
 
-        Dictionary<string, object> numPlaysParam = new Dictionary<string, object>();
-        numPlaysParam.Add("numVidOffers", numVidOffers);
-        numPlaysParam.Add("numVidWatched", numVidWatched);
+        Dictionary<string, object> eventParams = new Dictionary<string, object>();
+        eventParams.Add("numVidOffers", numVidOffers);
+        eventParams.Add("numVidWatched", numVidWatched);
 
-        Analytics.CustomEvent(gameAnalytic, numPlaysParam);
+        Analytics.CustomEvent(gameAnalytic, eventParams);
 
     }
 
@@ -335,11 +335,11 @@ public class DeathMenuController : MonoBehaviour {
         numLootboxOpened++;
         string gameAnalytic = "openedLootBox";
 
-        Dictionary<string, object> numPlaysParam = new Dictionary<string, object>();
-        numPlaysParam.Add("numLootboxOffers", numLootboxOffers);
-        numPlaysParam.Add("numLootboxOpened", numLootboxOpened);
+        Dictionary<string, object> eventParams = new Dictionary<string, object>();
+        eventParams.Add("numLootboxOffers", numLootboxOffers);
+        eventParams.Add("numLootboxOpened", numLootboxOpened);
 
-        Analytics.CustomEvent(gameAnalytic, numPlaysParam);
+        Analytics.CustomEvent(gameAnalytic, eventParams);
 
         GameController.GetGameController().OpenLootBoxMenu();
     }
